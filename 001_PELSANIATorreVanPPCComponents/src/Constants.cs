@@ -455,7 +455,7 @@ namespace PELSANIA.TorreVan.PPC.Components
         /// <summary>
         /// Log folder on the root of the application's location.
         /// </summary>
-        public static readonly string LOG_PATH = Path.GetPathRoot(Assembly.GetExecutingAssembly().GetName().CodeBase) + "Logs";
+        public static readonly string LOG_PATH = Path.GetPathRoot(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "Logs";
         #endregion
 
         #region FOLDERS and filenames

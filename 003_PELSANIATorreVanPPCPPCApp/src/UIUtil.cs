@@ -46,6 +46,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         /// </summary>
         public static void SIPShowHide(bool show)
         {
+            if (!Constants.isWINCE)
+                return;
             if (show)
             {
                 SipShowIM(SIPF_ON);
@@ -433,7 +435,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 if (Config.gvarStorageLocation.ToUpper().Equals("MAIN MEMORY"))
                 {
-                    return Path.GetPathRoot(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                    return Path.GetPathRoot(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                 }
                 else
                 {
@@ -453,7 +455,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         {
             get
             {
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             }
         }
 

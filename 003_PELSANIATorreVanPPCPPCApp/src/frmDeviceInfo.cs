@@ -1512,9 +1512,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				int i;
 				for (i = 0; i < cRouteCount; i++)
 				{
-					// GetValue on a FileInfo[] returns the FileInfo, and string concatenation uses
-					// its ToString.
-					string strfileLocation		= @"ABSXML_EU\"+_filearr.GetValue(i);
+					string strfileLocation		= @"ABSXML_EU\"+_filearr[i].Name;
 					objData						= objXMLParser.LoadXML(UIUtil.FileName(strfileLocation));
 					if(objData==null)
 					{

@@ -1212,7 +1212,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 Array[] arrAppSmartClientSettings = new Array[arrLanguage.Length];
                 for (int i = 0; i < arrAppSmartClientSettings.Length; i++)
                 {
-                    string strLanguageNamefile = arrLanguage.GetValue(i).ToString().Replace("PELSANIA_", "").Replace(".xml", "");
+                    string strLanguageNamefile = arrLanguage[i].Name.Replace("PELSANIA_", "").Replace(".xml", "");
                     this.cmbLanguage.Items.Add(strLanguageNamefile);
                 }
             }

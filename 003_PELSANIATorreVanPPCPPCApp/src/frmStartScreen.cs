@@ -419,6 +419,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		{
 			try
 			{
+				Constants.isWINCE = Environment.OSVersion.Platform == PlatformID.WinCE;
 				// Any exception that escapes the message loop is logged and ends the application.
 				System.Windows.Forms.Application.Run(new frmStartScreen());
 			}
@@ -1163,7 +1164,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			IntPtr parent = frm.Handle;
 			// Full screen hides the Start icon and keeps the keyboard button. Otherwise the Start
 			// icon and taskbar are shown.
-			SHFullScreen(parent, (bFullScreen)? (SHFS_HIDESTARTICON | SHFS_SHOWSIPBUTTON):(SHFS_SHOWSTARTICON | SHFS_SHOWTASKBAR));
+			if(Constants.isWINCE)
+				SHFullScreen(parent, (bFullScreen)? (SHFS_HIDESTARTICON | SHFS_SHOWSIPBUTTON):(SHFS_SHOWSTARTICON | SHFS_SHOWTASKBAR));
 		}
 		#endregion 
 		
