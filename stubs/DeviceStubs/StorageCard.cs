@@ -36,11 +36,12 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
         /// <summary>
         /// Free bytes on the disk that holds strPath: the mounted drive whose root is the longest
-        /// start of the path.
+        /// start of the path. A blank path is main memory, the disk that holds the program, as
+        /// the device takes it (Settings passes the card path of "Main Memory", which is "").
         /// </summary>
         public static DiskFreeSpace GetDiskFreeSpace(string strPath)
         {
-            string strFullPath = Path.GetFullPath(strPath);
+            string strFullPath = Path.GetFullPath(strPath.Length == 0 ? AppDomain.CurrentDomain.BaseDirectory : strPath);
             DriveInfo objDrive = null;
             foreach (DriveInfo objCandidate in DriveInfo.GetDrives())
             {
