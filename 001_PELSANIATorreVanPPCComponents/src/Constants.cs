@@ -309,6 +309,11 @@ namespace PELSANIA.TorreVan.PPC.Components
         /// SB_HEIGHT_SIP by the height of the keyboard panel.
         /// </summary>
         public const int SB_HEIGHT_NOSIP = 268;
+        /// <summary>
+        /// Device screen width and height in pixels (frmSignInvoices scroll bars).
+        /// </summary>
+        public const int DeviceWidtH = 240;
+        public const int DevicehighT = 272;
         #endregion
 
         #region LANGUAGE CONSTANTS
