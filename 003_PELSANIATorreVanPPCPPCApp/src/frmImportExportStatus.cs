@@ -1121,7 +1121,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			{
 				try
 				{
-					string strURL = "http://www.google.com";
+					string strURL = objXmlParser.ReadXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "WSSetting", "webserver");
 					try 
 					{
 						if (isCellCore)

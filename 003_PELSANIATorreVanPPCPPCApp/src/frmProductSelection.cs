@@ -102,7 +102,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			imgOK.Parent = pnlBottom;
 			
 			//If the Laundry is BDE then create OKConfirmAll
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
                 //OK Confirm All button 
                 imgConfirmAll = new ImageButton();
@@ -295,7 +295,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 					// This runs only after CreateDeliveryTransaction has succeeded, because the
 					// report depends on the blnUpdate and intUpdateDelQty values that method sets.
 					// Reversing the two calls would report stale quantities.
-					if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE) && ProvisionaGroupRpt()==false)
+					if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE) && ProvisionaGroupRpt()==false)
 						return;
 
 					if(lvwProducts.SelectedIndices.Count>0)
@@ -318,7 +318,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						else if(intSelected == lvwProducts.Items.Count - 1)
 						{
 							Config.blnSelectNextDel=true;
-							if (Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRYTYPE_BDE))
+							if (Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRY_TYPE_BDE))
 							{
 								FillProductGrid();
 							}
@@ -330,7 +330,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						Cursor.Current=Cursors.Default;
                         return;
 					}
-                    if (Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRYTYPE_BDE) && blnConfirmAllColor)
+                    if (Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRY_TYPE_BDE) && blnConfirmAllColor)
 					{
                         imgConfirmAll.Image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("PELSANIA.TorreVan.PPC.PPCApp.images.Ok.gif"));
 						imgConfirmAll.Enabled=true;
@@ -341,7 +341,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
 					// Only non-BDE screens close after OK on the last row. BDE drivers leave
 					// through Back or Confirm All.
-					if(!Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRYTYPE_BDE))
+					if(!Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRY_TYPE_BDE))
 					{
 						Close();
 						pnlInput.Dispose();
@@ -732,7 +732,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			//
 			this.mnuActions.MenuItems.Add(this.mnuOK);
 			this.mnuActions.Text="";
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				this.mnuActions.MenuItems.Add(this.mnuOKConFirm);
 				this.mnuActions.Text="";
@@ -1036,7 +1036,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						lblCode.Text = dvDelivery[0]["Code"].ToString();
 						lblFreq.Text = dvDelivery[0]["Freq"].ToString();
 					
-						if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+						if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 						{
 							lblTube.Visible=true;
 							lblResTube.Visible=true;
@@ -1157,7 +1157,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void txtDelivered_GotFocus(object sender, System.EventArgs e)
 		{
 			txtDelivered.SelectAll();
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				blnFocus = true;
 			}
@@ -1176,7 +1176,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		/// <param name="e">system object</param>
 		private void txtDelivered_LostFocus(object sender, System.EventArgs e)
 		{
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				blnFocus = false;
 			}
@@ -1197,7 +1197,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void txtPickedUp_GotFocus(object sender, System.EventArgs e)
 		{
 			txtPickedUp.SelectAll();
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				blnFocus = true;
 			}
@@ -1216,7 +1216,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		/// <param name="e">system object</param>
 		private void txtPickedUp_LostFocus(object sender, System.EventArgs e)
 		{
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				blnFocus = false;
 			}
@@ -1236,7 +1236,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		/// <param name="e">system object</param>
 		private void txtDelivered_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				// In BDE, Escape inside a count box sends Ctrl+Z instead of leaving the screen.
 				// blnFocus, which is set on GotFocus, stops the form's KeyPress from treating that
@@ -1295,7 +1295,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		/// <param name="e">system object</param>
 		private void txtPickedUp_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				if((int)e.KeyChar==27)
 				{
@@ -1442,7 +1442,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			bool blnPickAdd = btnPickedUpAdd.Focused;
 			bool blnPickSubtract = btnPickedUpSubtract.Focused;
 			bool blnOKConFirm = false;
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				blnOKConFirm= imgConfirmAll.Focused;
 			}
@@ -1528,7 +1528,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			
             lblResPickedUp.Text = Config.gvardrResource["lblResPickedUp"].ToString();
 			
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				// For BDE, the customer number is shown in front of the title.
 				lblResProdSelection.Text = Config.gvarCustNumber.ToString()+" "+Config.gvardrResource["lblResProdSelection"].ToString();
@@ -1572,7 +1572,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			txtPickedUp.TextAlign = HorizontalAlignment.Right;
 
 			//If BDE 
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				mnuOKConFirm.Text = Config.gvardrResource["OkConfirmAllmnu"].ToString();
 			}
@@ -1622,7 +1622,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						}
 						//if deliver items are not entered(counted)
 						//if the laundry type is BDE
-						if((Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE)))
+						if((Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE)))
 						{
 							// BDE colours for open lines: black when there is a delivery but no
 							// pickup is planned; red when the quantities differ or both are zero;
@@ -1668,7 +1668,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						}
 						//if deliver items are counted as zero
 						//if the laundry type is BDE
-						if((Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE)))
+						if((Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE)))
 						{
 							// BDE colours for done lines: blue when the delivered and picked up
 							// counts are equal and not zero; green otherwise.
@@ -1706,7 +1706,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 					lvwItem.SubItems.Add(strTmpPQty.ToString());
 					lvwProducts.Items.Add(lvwItem);
 				}
-				if (Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRYTYPE_BDE) && blnConfirmAllColor)
+				if (Config.gvarLaundryType.Trim().Equals(Constants.LAUNDRY_TYPE_BDE) && blnConfirmAllColor)
 				{
                     imgConfirmAll.Image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("PELSANIA.TorreVan.PPC.PPCApp.images.Ok.gif"));
 					imgConfirmAll.Enabled=true;
@@ -2014,7 +2014,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 									// A provision report is written only for records that are new
 									// to the work file. Lines already confirmed are not reported
 									// again.
-									if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+									if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 									{
 										if(ProvisionaGroupForConfirmAllRpt(intSelected,Convert.ToInt32(strDelQty))==false)
 											return false;
@@ -2025,7 +2025,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 							{
 								//if the file doesn't exists, directly delivery notes can be written
 								objXML.WriteTransaction(strFileName,strXmlRecords,strXmlValues);
-								if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+								if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 								{
 									if(ProvisionaGroupForConfirmAllRpt(intSelected,Convert.ToInt32(strDelQty))==false)
 										return false;
@@ -2220,7 +2220,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			txtPickedUp.TabIndex=2;
 			imgOK.TabIndex=3;
 			//If the laundry type is BDE
-			if(Config.gvarLaundryType.Equals(Constants.LAUNDRYTYPE_BDE))
+			if(Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
 			{
 				// The tab order follows the bottom buttons, which include Confirm All only for
 				// BDE.
