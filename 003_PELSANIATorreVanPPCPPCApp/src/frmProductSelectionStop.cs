@@ -70,7 +70,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         private System.Windows.Forms.Panel pnlHeading;        
         private System.Windows.Forms.Timer tmrProduct;
 
-        private int diffDepartMinutes;
         private string[] fileNameWithPath = new string[2];
         private string[] fileName = new string[2];
 
@@ -275,8 +274,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }            
         }
 
-        private bool Departed()
+        internal static bool Departed()
         {
+            int diffDepartMinutes = 0;
             XMLParser objparser = new XMLParser();
             string strPath, strSearch, strValues;
             string strMsg;
@@ -312,8 +312,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
                         // Whole minutes spent at the stop, with seconds dropped. Example: 1 day, 2
                         // hours and 5 minutes gives 1440 + 120 + 5 = 1565. If several arrival rows
-                        // match, the last one wins. If none match, the field keeps its earlier
-                        // value, which is 0 on a new form.
+                        // match, the last one wins. If none match, it stays 0.
                         diffDepartMinutes = ts.Days * 1440 + ts.Hours * 60 + ts.Minutes;
                     }
                 }
