@@ -105,6 +105,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             // 
             this.lvwSpeedWords.Columns.Add(this.colSpeedWord);
             this.lvwSpeedWords.FullRowSelect = true;
+            this.lvwSpeedWords.MultiSelect = false;
             this.lvwSpeedWords.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
             this.lvwSpeedWords.Bounds = new System.Drawing.Rectangle(0, 24, 240, 200);
             this.lvwSpeedWords.Name = "lvwSpeedWords";

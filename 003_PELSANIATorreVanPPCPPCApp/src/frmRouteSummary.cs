@@ -151,6 +151,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.lvwRoutes.Columns.Add(this.colStatus);
             this.lvwRoutes.Columns.Add(this.colStatusCode);
             this.lvwRoutes.FullRowSelect = true;
+            this.lvwRoutes.MultiSelect = false;
             this.lvwRoutes.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
             this.lvwRoutes.Bounds = new System.Drawing.Rectangle(0, 24, 240, 200);
             this.lvwRoutes.Name = "lvwRoutes";

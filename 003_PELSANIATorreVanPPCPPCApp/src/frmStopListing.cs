@@ -146,6 +146,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.lvwStops.Columns.Add(this.colStatus);
             this.lvwStops.Columns.Add(this.colStopType);
             this.lvwStops.FullRowSelect = true;
+            this.lvwStops.MultiSelect = false;
             this.lvwStops.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
             this.lvwStops.Bounds = new System.Drawing.Rectangle(0, 24, 240, 200);
             this.lvwStops.Name = "lvwStops";
