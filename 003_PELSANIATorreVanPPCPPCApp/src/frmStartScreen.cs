@@ -78,7 +78,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
 			#region Settings menu item
 			//Settings button
-			this.imgSettings = new PELSANIA.TorreVan.PPC.Components.ImageButton();
+			this.imgSettings = new PELSANIA.TorreVan.PPC.PPCApp.ImageButton();
 			this.imgSettings.Image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("PELSANIA.TorreVan.PPC.PPCApp.images.Configuration.gif"));
 			this.imgSettings.Bounds = new System.Drawing.Rectangle(3, 2, 42, 42);
 			this.imgSettings.Click += new System.EventHandler(this.imgSettings_Click);
@@ -89,7 +89,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			#endregion
 
 			#region Start Button			
-			this.imgStart = new PELSANIA.TorreVan.PPC.Components.ImageButton();
+			this.imgStart = new PELSANIA.TorreVan.PPC.PPCApp.ImageButton();
 			this.imgStart.Image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("PELSANIA.TorreVan.PPC.PPCApp.images.Start.gif"));
 			this.imgStart.Bounds = new System.Drawing.Rectangle(49, 2, 42, 42);
 			this.imgStart.Click += new System.EventHandler(this.imgStart_Click);						
