@@ -141,7 +141,8 @@ namespace Tests
             Call(frm, "imgDeparted_Click");
             XmlNodeList exported = Transactions("Export", "StopTransactions_2_*.xml");
             Assert.Equal(new[] { "3", "4" }, new[] { ((XmlElement)exported[0]).GetAttribute("ID"), ((XmlElement)exported[1]).GetAttribute("ID") });
-            Assert.Equal(0, Transactions("Work", "StopTransactions_2.xml").Count);
+            // The stop's transactions left Work (the emptied file is removed).
+            Assert.False(File.Exists(Path.Combine(strCard, "ABSXML_EU", "Work", "StopTransactions_2.xml")));
             Assert.Equal("1", new XMLParser().ReadXML(Path.Combine(strCard, "ABSXML_EU", "Stops_2.xml"), "Stop", "Status", "Stop", "ID", "12"));
             Assert.Equal("1", Config.gvardtStop.Select("ID=12")[0]["Status"]);
             Assert.True(frm.IsDisposed);
