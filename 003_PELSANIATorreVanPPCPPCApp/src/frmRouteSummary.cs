@@ -159,10 +159,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.lvwRoutes.SelectedIndexChanged += new System.EventHandler(this.lvwRoutes_SelectedIndexChanged);
             this.lvwRoutes.ItemActivate += new System.EventHandler(this.imgStart_Click);
             this.colRouteID.Width = 0;
-            this.colNumber.Width = 40;
-            this.colDesc.Width = 88;
-            this.colDate.Width = 60;
-            this.colStatus.Width = 50;
+            this.colNumber.Width = 34;
+            this.colDesc.Width = 78;
+            this.colDate.Width = 64;
+            this.colStatus.Width = 56;
             this.colStatusCode.Width = 0;
             // 
             // mnuRouteSummary
@@ -448,12 +448,20 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 MessageBox.Show(Config.gvardrResource["vldSelectFromList"].ToString(), Config.gvardrResource["messageBoxTitle"].ToString(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 return false;
             }
-            ListViewItem lvwItemRoute = lvwRoutes.Items[lvwRoutes.SelectedIndices[0]];
-            Config.gvarROUTE_ID = lvwItemRoute.Text;
-            Config.gvarSortStop = lvwItemRoute.SubItems[1].Text + " " + lvwItemRoute.SubItems[2].Text;
-            Config.gvardtStop = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
-            Config.gvarROUTE_DATE = Convert.ToDateTime(lvwItemRoute.SubItems[3].Text, Config.commCulture);
-            return true;
+            try
+            {
+                ListViewItem lvwItemRoute = lvwRoutes.Items[lvwRoutes.SelectedIndices[0]];
+                Config.gvarROUTE_ID = lvwItemRoute.Text;
+                Config.gvarSortStop = lvwItemRoute.SubItems[1].Text + " " + lvwItemRoute.SubItems[2].Text;
+                Config.gvardtStop = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
+                Config.gvarROUTE_DATE = Convert.ToDateTime(lvwItemRoute.SubItems[3].Text, Config.commCulture);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                new CustomException("PPCApp.frmRouteSummary.SetRouteState", ex.Message, ex.StackTrace, string.Empty);
+                return false;
+            }
         }
 
         // Start or continue while the route is not completed; sorting only before the end, and
