@@ -315,6 +315,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.lvwStops.Columns.Add((ColumnHeader)colOldStopNo);
             this.lvwStops.Columns.Add((ColumnHeader)colNewStopNo);
 			this.lvwStops.FullRowSelect = true;
+			this.lvwStops.MultiSelect = false;
             this.lvwStops.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
 			this.lvwStops.Parent = pnlMain;
 			this.lvwStops.Bounds = new System.Drawing.Rectangle(0, 24, 240, 112);

@@ -348,7 +348,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 if (Config.gvardtStop == null)
                 {
-                    Config.gvardtStop = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
+                    DataTable dtStops = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
+                    // Held as a copy outside its DataSet, as Sort Stops reloads it, so that its Clear() is allowed.
+                    Config.gvardtStop = dtStops == null ? null : dtStops.Copy();
                 }
                 if (Config.gvardtStop == null)
                 {
