@@ -1291,7 +1291,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 LoadLanguage();
                 // SelectedItem and SelectedValue are both set from the same saved name. An unknown
                 // name leaves the current selection as it is.
-                this.cmbLanguage.SelectedItem = objXMLParser.ReadXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "MainSetting", "LanguageName");
+                this.cmbLanguage.SelectedItem = objXMLParser.ReadXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "MainSetting", "LanguageName").ToUpper();
                 this.cmbLanguage.SelectedValue = objXMLParser.ReadXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "MainSetting", "LanguageName");
                 chkOnScreenKeyBoard = objXMLParser.ReadXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "MainSetting", "OnScreenKeyboard");
 
