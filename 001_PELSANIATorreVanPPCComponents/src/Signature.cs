@@ -38,11 +38,13 @@ namespace PELSANIA.TorreVan.PPC.Components
 		}
 
 		/// <summary>
-		/// Writes the signature to strFileName as PNG.
+		/// Writes the signature to strFileName as PNG (through a FileStream, so the device's "\"
+		/// paths resolve as every other file of the program does).
 		/// </summary>
 		public void Save(string strFileName)
 		{
-			Canvas.Save(strFileName, ImageFormat.Png);
+			using (FileStream fsImage = new FileStream(strFileName, FileMode.Create, FileAccess.Write))
+				Canvas.Save(fsImage, ImageFormat.Png);
 		}
 
 		/// <summary>
