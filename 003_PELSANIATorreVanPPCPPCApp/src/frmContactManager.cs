@@ -474,6 +474,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				if(!Config.blnOpenContactManagerOrNot)
 				{
 					Config.blnOpenContactManagerOrNot = false;
+					Config.blnOpenasDialogContactManager = false;
 					Form frmContactManagerEdit =  UIUtil.LoadDialogForm(UIUtil.PELSANIAFormType.ContactInformationEdit);
 					frmContactManagerEdit.Show();
 					Cursor.Current = Cursors.Default;

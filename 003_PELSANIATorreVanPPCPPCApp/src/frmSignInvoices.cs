@@ -197,6 +197,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnClear.Name = "btnClear";
             this.btnClear.TabIndex = 3;
             this.btnClear.Text = "Clear";
+            this.btnClear.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnClear.LostFocus += new System.EventHandler(this.btnClear_LostFocus);
             this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
             this.btnClear.GotFocus += new System.EventHandler(this.btnClear_GotFocus);
@@ -207,6 +208,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.TabIndex = 4;
             this.btnCancel.Text = "Cancel";
+            this.btnCancel.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnCancel.LostFocus += new System.EventHandler(this.btnCancel_LostFocus);
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.btnCancel.GotFocus += new System.EventHandler(this.btnCancel_GotFocus);
@@ -217,6 +219,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnOK.Name = "btnOK";
             this.btnOK.TabIndex = 5;
             this.btnOK.Text = "Ok";
+            this.btnOK.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnOK.LostFocus += new System.EventHandler(this.btnOK_LostFocus);
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             this.btnOK.GotFocus += new System.EventHandler(this.btnOK_GotFocus);
