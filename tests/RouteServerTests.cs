@@ -46,7 +46,7 @@ namespace Tests
             Directory.Delete(strRoot, true);
         }
 
-        static void CopyFolder(string strFrom, string strTo)
+        internal static void CopyFolder(string strFrom, string strTo)
         {
             Directory.CreateDirectory(strTo);
             foreach (string strFile in Directory.GetFiles(strFrom))

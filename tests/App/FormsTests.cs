@@ -62,12 +62,12 @@ namespace Tests
             File.WriteAllText(Path.Combine(strCard, "ABSXML_EU", strName), strXml);
         }
 
-        private static T Get<T>(object objForm, string strField)
+        internal static T Get<T>(object objForm, string strField)
         {
             return (T)objForm.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objForm);
         }
 
-        private static object Call(object objForm, string strMethod)
+        internal static object Call(object objForm, string strMethod)
         {
             MethodInfo method = objForm.GetType().GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance);
             return method.Invoke(objForm, method.GetParameters().Length == 0 ? null : new object[] { objForm, EventArgs.Empty });
