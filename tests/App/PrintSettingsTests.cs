@@ -79,7 +79,7 @@ namespace Tests
         /// The files an import of the device writes (the plant's, then the device's own) on the
         /// card, in its ABSXML_EU folder with the Work, Export and Done folders.
         /// </summary>
-        private string Data(string strCard, string strDevice)
+        internal string Data(string strCard, string strDevice)
         {
             string strShipped = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(PrintSettingsTests).Assembly.Location), "../../../stubs/RouteServer/data/100"));
             string strData = Path.Combine(strRoot, "Cards", strCard, "ABSXML_EU");
@@ -103,7 +103,7 @@ namespace Tests
         /// <summary>
         /// The pages the printer received on the port, each ended by a form feed.
         /// </summary>
-        private string[] Pages(string strPort)
+        internal string[] Pages(string strPort)
         {
             string strFile = Path.Combine(strRoot, "Printer", strPort + ".prn");
             if (!File.Exists(strFile))
@@ -113,12 +113,12 @@ namespace Tests
             return strText.Substring(0, strText.LastIndexOf('\f')).Split('\f');
         }
 
-        private static T Get<T>(object objForm, string strField)
+        internal static T Get<T>(object objForm, string strField)
         {
             return (T)objForm.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objForm);
         }
 
-        private static void Click(object objForm, string strHandler)
+        internal static void Click(object objForm, string strHandler)
         {
             objForm.GetType().GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(objForm, new object[] { objForm, EventArgs.Empty });
         }
@@ -128,7 +128,7 @@ namespace Tests
         /// the window's own message loop): a message box with the next of the given buttons,
         /// keeping its text; another window is closed, keeping its name and its labels' texts.
         /// </summary>
-        private sealed class Modals : IDisposable
+        internal sealed class Modals : IDisposable
         {
             public readonly List<string> Texts = new List<string>();
             private readonly Queue<DialogResult> answers;
