@@ -866,6 +866,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                         string fileName = UIUtil.FileName("ABSXML_EU\\Config.xml");
                         if (File.Exists(fileName))
                         {
+                            // The data stays where it is, so the program goes on using it there.
+                            Config.gvarStorageLocation = strInitialLocation;
+                            Config.gvarStorageCardPath = UIUtil.StorageCardPath(strInitialLocation);
                             MessageBox.Show(Config.gvardrResource["vldDestinationNotEmpty"].ToString(), Config.gvardrResource["messageBoxTitle"].ToString(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                             tabControlMain.SelectedIndex = 0;
                             cmbStorageLocation.Focus();

@@ -360,15 +360,20 @@ namespace Tests
             Assert.Equal(arrFiles, Array.ConvertAll(Directory.GetFiles(strCardA, "*", SearchOption.AllDirectories), s => s.Substring(strCardA.Length)));
             Assert.Equal("CardA", new XMLParser().ReadXML(strSettings, "MainSetting", "StorageLocation"));
 
-            // a card that already holds data is refused, and nothing moves
+            // a card that already holds data is refused: nothing moves and, cancelled, the
+            // program goes on with the data where it is
             Data("CardB", "DEV2");
+            Form frm;
             using (Modals objBoxes = new Modals())
             {
-                Assert.False(ChooseStorage("CardB").IsDisposed);
+                frm = ChooseStorage("CardB");
+                Assert.False(frm.IsDisposed);
                 Assert.Equal(new[] { Config.gvardrResource["vldDestinationNotEmpty"].ToString() }, objBoxes.Texts);
             }
+            Click(frm, "mnuCancel_Click");
             Assert.True(File.Exists(Path.Combine(strCardA, "Stops_1.xml")));
             Assert.False(File.Exists(Path.Combine(strCardB, "Stops_1.xml")));
+            Assert.Equal(UIUtil.StorageCardPath("CardA") + @"\ABSXML_EU\Stops_1.xml", UIUtil.FileName(@"ABSXML_EU\Stops_1.xml"));
             Assert.Equal("CardA", new XMLParser().ReadXML(strSettings, "MainSetting", "StorageLocation"));
         }
 
