@@ -425,6 +425,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             PELSANIAReports.objDSStop = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml");
             frmRouteSummary.PrintReport(Constants.RPT_DELIVERYNOTE_XMLFILE, Constants.RPT_DELIVERYNOTE_OUTPUTXMLFILE,
                 delegate(PELSANIAReports objReports, string strTemplate, string strOutput) { return objReports.DeliveryNote_Report(strTemplate, strOutput); });
+            // Left set, the other documents would keep reading this route's stops.
+            PELSANIAReports.objDSStop = null;
         }
 
         private void imgBack_Click(object sender, System.EventArgs e)

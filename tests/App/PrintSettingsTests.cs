@@ -254,6 +254,14 @@ namespace Tests
             Assert.Matches(@"\r\nKJ01 +Chef jacket +L +10 +8\r\nSC02 +Apron +M +15 +15\r\n", arrPages[0]);
             Assert.StartsWith("DELIVERY NOTE 700012\r\n", arrPages[1]);
             Assert.Matches(@"\r\nBS01 +Bed sheet +200x260 +40 +36\r\n", arrPages[1]);
+
+            // the next stop's documents, on another route, hold that stop's values
+            Data("CardA", "DEV2");
+            Stop("2", "21", "Care Home Rozenhof");
+            Form frmDocuments = UIUtil.LoadDialogForm(UIUtil.PELSANIAFormType.PrintDocument);
+            frmDocuments.Show();
+            Click(frmDocuments, "imgPrint_Click");
+            Assert.Contains("Customer Care Home Rozenhof ", Pages("COM1")[0]);
         }
 
         [Fact]
