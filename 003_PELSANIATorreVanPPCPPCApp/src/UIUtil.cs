@@ -242,7 +242,11 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             Form mainForm = GetForm(formType, isDialog);
             if (mainForm != null)
             {
+                // Mono keeps the outer size when the caption is set and takes the title bar from
+                // the client area: the form keeps the client size it was laid out for.
+                System.Drawing.Size clientSize = mainForm.ClientSize;
                 mainForm.Text = Config.APP_NAME;
+                mainForm.ClientSize = clientSize;
             }
             if (isDialog == false)
             {
