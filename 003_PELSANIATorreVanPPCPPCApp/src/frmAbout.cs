@@ -116,6 +116,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			this.btnOk.Size = new System.Drawing.Size(72, 20);
 			this.btnOk.TabIndex = 0;
 			this.btnOk.Text = "OK";
+			this.btnOk.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
 			this.btnOk.Click += new EventHandler(this.btnOk_Click);
 			this.btnOk.GotFocus += new EventHandler(this.btnOk_GotFocus);
 			// 			

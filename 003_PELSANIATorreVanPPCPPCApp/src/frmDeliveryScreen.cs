@@ -191,6 +191,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			this.btnConsumptionPont.Name = "btnConsumptionPont";
 			this.btnConsumptionPont.TabIndex = 9;
 			this.btnConsumptionPont.Text = "OK";
+			this.btnConsumptionPont.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
 			this.btnConsumptionPont.Click += new System.EventHandler(this.btnConsumptionPont_Click);
 
 			this.lblDeliveryInstruction.BackColor = System.Drawing.SystemColors.ControlDark;

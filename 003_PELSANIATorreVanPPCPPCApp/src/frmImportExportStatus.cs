@@ -1234,6 +1234,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			this.btnClose.Size = new System.Drawing.Size(72, 20);
 			this.btnClose.TabIndex = 0;
 			this.btnClose.Text = "Close";
+			this.btnClose.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
 			this.btnClose.Visible = false;
 			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 			// 

@@ -345,6 +345,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnGeneralCancel.Name = "btnGeneralCancel";
             this.btnGeneralCancel.TabIndex = 2;
             this.btnGeneralCancel.Text = "Cancel";
+            this.btnGeneralCancel.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnGeneralCancel.LostFocus += new System.EventHandler(this.btnGeneralCancel_LostFocus);
             this.btnGeneralCancel.Click += new System.EventHandler(this.btnGeneralCancel_Click);
             this.btnGeneralCancel.GotFocus += new System.EventHandler(this.btnGeneralCancel_GotFocus);
@@ -356,6 +357,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnGeneralOk.Name = "btnGeneralOk";
             this.btnGeneralOk.TabIndex = 3;
             this.btnGeneralOk.Text = "OK";
+            this.btnGeneralOk.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnGeneralOk.LostFocus += new System.EventHandler(this.btnGeneralOk_LostFocus);
             this.btnGeneralOk.Click += new System.EventHandler(this.btnGeneralOk_Click);
             this.btnGeneralOk.GotFocus += new System.EventHandler(this.btnGeneralOk_GotFocus);
@@ -478,6 +480,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.TabIndex = 1;
             this.btnCancel.Text = "Cancel";
+            this.btnCancel.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnCancel.LostFocus += new System.EventHandler(this.btnCancel_LostFocus);
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.btnCancel.GotFocus += new System.EventHandler(this.btnCancel_GotFocus);
@@ -489,6 +492,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.btnOk.Name = "btnOk";
             this.btnOk.TabIndex = 2;
             this.btnOk.Text = "OK";
+            this.btnOk.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
             this.btnOk.LostFocus += new System.EventHandler(this.btnOk_LostFocus);
             this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             this.btnOk.GotFocus += new System.EventHandler(this.btnOk_GotFocus);
@@ -664,6 +668,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 this.btnPrinterCancel.Name = "btnPrinterCancel";
                 this.btnPrinterCancel.TabIndex = 12;
                 this.btnPrinterCancel.Text = "Cancel";
+                this.btnPrinterCancel.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
                 this.btnPrinterCancel.LostFocus += new System.EventHandler(this.btnPrinterCancel_LostFocus);
                 this.btnPrinterCancel.Click += new System.EventHandler(this.btnPrinterCancel_Click);
                 this.btnPrinterCancel.GotFocus += new System.EventHandler(this.btnPrinterCancel_GotFocus);
@@ -675,6 +680,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 this.btnPrinterOk.Name = "btnPrinterOk";
                 this.btnPrinterOk.TabIndex = 13;
                 this.btnPrinterOk.Text = "OK";
+                this.btnPrinterOk.Font = new System.Drawing.Font("Tahoma", (float)8, System.Drawing.FontStyle.Regular);
                 this.btnPrinterOk.LostFocus += new System.EventHandler(this.btnPrinterOk_LostFocus);
                 this.btnPrinterOk.Click += new System.EventHandler(this.btnPrinterOk_Click);
                 this.btnPrinterOk.GotFocus += new System.EventHandler(this.btnPrinterOk_GotFocus);
