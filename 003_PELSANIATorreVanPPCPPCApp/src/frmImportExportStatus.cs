@@ -550,9 +550,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				strStopTransaction = sbStopTransation.ToString();
 				strDelivery=sbDelivery.ToString();
 				// Removes the boundary between delivery documents that were joined back to back,
-				// leaving a single Transactions block. It only matches when a CRLF follows the
-				// opening tag.
-				strDelivery=strDelivery.Trim().Replace("</Transactions><Transactions>\r\n","");
+				// leaving a single Transactions block. It matches the line break GetXml writes
+				// after the opening tag (CRLF on the device).
+				strDelivery=strDelivery.Trim().Replace("</Transactions><Transactions>" + Environment.NewLine,"");
 								
 				//Check if route data exists in ABSXML folder then export the Header info as well
 				string strFullPath=string.Empty;
