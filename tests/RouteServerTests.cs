@@ -23,17 +23,9 @@ namespace Tests
 
         public RouteServerTests()
         {
-            string strShipped = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RouteServerTests).Assembly.Location), "../../../stubs/RouteServer/data"));
-            CopyFolder(strShipped, Path.Combine(strRoot, "data"));
+            objServer = StartServer(strRoot);
             strImport = Path.Combine(strRoot, "ABSXML_EU");
             Directory.CreateDirectory(strImport);
-
-            TcpListener objFree = new TcpListener(IPAddress.Loopback, 0);
-            objFree.Start();
-            int intPort = ((IPEndPoint)objFree.LocalEndpoint).Port;
-            objFree.Stop();
-            objServer = new RouteAssistantServer(intPort, Path.Combine(strRoot, "data"));
-            objServer.Start();
 
             objWebService = new WebService();
             objWebService.FolderName = strImport;
@@ -44,6 +36,23 @@ namespace Tests
         {
             objServer.Stop();
             Directory.Delete(strRoot, true);
+        }
+
+        /// <summary>
+        /// The stand-in started on a free port over a copy of its shipped data in strRoot/data.
+        /// </summary>
+        internal static RouteAssistantServer StartServer(string strRoot)
+        {
+            string strShipped = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RouteServerTests).Assembly.Location), "../../../stubs/RouteServer/data"));
+            CopyFolder(strShipped, Path.Combine(strRoot, "data"));
+
+            TcpListener objFree = new TcpListener(IPAddress.Loopback, 0);
+            objFree.Start();
+            int intPort = ((IPEndPoint)objFree.LocalEndpoint).Port;
+            objFree.Stop();
+            RouteAssistantServer objServer = new RouteAssistantServer(intPort, Path.Combine(strRoot, "data"));
+            objServer.Start();
+            return objServer;
         }
 
         internal static void CopyFolder(string strFrom, string strTo)
