@@ -1718,9 +1718,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
 				if (Delpnts != null) 
 				{
-					cmbDelPoint.DataSource = Delpnts;
 					cmbDelPoint.DisplayMember = Delpnts.Columns["Desc"].ColumnName;
 					cmbDelPoint.ValueMember = Delpnts.Columns["Desc"].ColumnName;
+					cmbDelPoint.DataSource = Delpnts;
 				}
 				else
 				{

@@ -1983,7 +1983,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                             string strFilePath = UIUtil.FileName("ABSXML_EU\\Work\\DeliveryTransactions_" + Config.gvarCustID + ".xml");
 							strFileName = strFilePath;
 							strXmlRecords = "ID~Freq~Del~Pick";
-							strXmlValues = strDelNoteNr+"~"+lblFreq.Text+"~"+strDelQty+"~"+strPickQty;
+							strXmlValues = strDelNoteNr+"~"+strFreq+"~"+strDelQty+"~"+strPickQty;
 						
 						
 							//DeliveryNotes records will be stored in Work\\DeliveryTransaction_"+Config.gvarCustID+".xml..incase if every thing works fine
@@ -2001,11 +2001,11 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 								{
 									blnUpdate=true;
 									if(objXML.UpdateXML_2Params(strFileName,"Transaction","ID",
-										strDelNoteNr,"Freq",lblFreq.Text,"Del",
+										strDelNoteNr,"Freq",strFreq,"Del",
 										lvwProducts.Items[intSelected].SubItems[1].Text)==false)
 										return false; 
 									objXML.UpdateXML_2Params(strFileName,"Transaction","ID",
-										strDelNoteNr,"Freq",lblFreq.Text,"Pick",
+										strDelNoteNr,"Freq",strFreq,"Pick",
 										lvwProducts.Items[intSelected].SubItems[2].Text); 
 								}
 								else

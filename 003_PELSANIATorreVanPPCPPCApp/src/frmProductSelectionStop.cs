@@ -1975,7 +1975,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
                             tmpPath = UIUtil.FileName(@"ABSXML_EU\Work\DeliveryTransactions_" + Config.gvarCustID + ".xml");
                             tmpKeys = "ID" + "~" + "Freq" + "~" + "Del" + "~" + "Pick";
-                            tmpValues = tmpID + "~" + lblFreq.Text + "~" + delqty + "~" + pickqty;
+                            tmpValues = tmpID + "~" + tmpFreq + "~" + delqty + "~" + pickqty;
 
                             dtDelTrans = objParser.LoadXML(tmpPath, "Transaction");
 
@@ -2001,11 +2001,11 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                                 else
                                 {
                                     blnUpdate = true;
-                                    if (!objParser.UpdateXML_2Params(tmpPath, "Transaction", "ID", tmpID, "Freq", lblFreq.Text, "Del", lvwProducts.Items[i].SubItems[1].Text))
+                                    if (!objParser.UpdateXML_2Params(tmpPath, "Transaction", "ID", tmpID, "Freq", tmpFreq, "Del", lvwProducts.Items[i].SubItems[1].Text))
                                     {
                                         return false;
                                     }
-                                    objParser.UpdateXML_2Params(tmpPath, "Transaction", "ID", tmpID, "Freq", lblFreq.Text, "Pick", lvwProducts.Items[i].SubItems[2].Text);
+                                    objParser.UpdateXML_2Params(tmpPath, "Transaction", "ID", tmpID, "Freq", tmpFreq, "Pick", lvwProducts.Items[i].SubItems[2].Text);
                                 }
                             }
                             catch

@@ -330,13 +330,14 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }
         }
 
-        // BDE laundries count the stop's products on one screen; the others go through the
-        // delivery points and departments.
+        // A stop with one consumption point counts its products at once (frmProductSelectionStop
+        // takes that point itself); with more, the driver picks the delivery point and department.
         private void imgDeliveries_Click(object sender, System.EventArgs e)
         {
             if (!imgDeliveries.Enabled)
                 return;
-            if (Config.gvarLaundryType.Equals(Constants.LAUNDRY_TYPE_BDE))
+            DataSet dsNotes = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\DeliveryNotes_") + Config.gvarCustID + ".xml");
+            if (dsNotes == null || !dsNotes.Tables.Contains("Conspnt") || dsNotes.Tables["Conspnt"].Rows.Count <= 1)
                 LoadNext(UIUtil.PELSANIAFormType.ProductSelectionStopScreen);
             else
                 LoadNext(UIUtil.PELSANIAFormType.DeliveryScreen);
