@@ -20,9 +20,12 @@ namespace Tests
         private readonly string strCard = Path.Combine(Path.GetTempPath(), "StopJobsTests_" + Guid.NewGuid().ToString("N"));
         private readonly string strOldLocation = Config.gvarStorageLocation;
         private readonly string strOldCardPath = Config.gvarStorageCardPath;
+        private readonly bool blnOldWinCE = Constants.isWINCE;
 
         public StopJobsTests()
         {
+            // As frmStartScreen.Main sets it off the device.
+            Constants.isWINCE = false;
             Directory.CreateDirectory(Path.Combine(strCard, "ABSXML_EU", "Work"));
             Directory.CreateDirectory(Path.Combine(strCard, "ABSXML_EU", "Export"));
             Config.gvarStorageLocation = "SD Card";
@@ -39,6 +42,7 @@ namespace Tests
                 frmOpen.Dispose();
             Config.gvarStorageLocation = strOldLocation;
             Config.gvarStorageCardPath = strOldCardPath;
+            Constants.isWINCE = blnOldWinCE;
             Config.gvardtStop = null;
             Config.gvarLaundryType = string.Empty;
             Directory.Delete(strCard, true);
@@ -258,6 +262,76 @@ namespace Tests
             Assert.Equal("1", new XMLParser().ReadXML(Data("Route_2.xml"), "Route", "VisitedStops"));
             Assert.True(frm.IsDisposed);
             Assert.IsType<frmStopListing>(Application.OpenForms[Application.OpenForms.Count - 1]);
+        }
+
+        /// <summary>
+        /// The product selection of the department the delivery screen selected first, shown
+        /// over it as a screen of its own (not modal).
+        /// </summary>
+        private Form ProductsOfFirstDepartment()
+        {
+            UIUtil.LoadDialogForm(UIUtil.PELSANIAFormType.DeliveryScreen).Show();
+            Form frm = UIUtil.LoadDialogForm(UIUtil.PELSANIAFormType.ProductSelectionScreen);
+            frm.Show();
+            return frm;
+        }
+
+        private static void Press(Form frm, Control ctlBox, char chrKey)
+        {
+            KeyPressEventArgs e = new KeyPressEventArgs(chrKey);
+            frm.GetType().GetMethod(frm.GetType().Name + "_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { frm, e });
+            frm.GetType().GetMethod(ctlBox.Name + "_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { ctlBox, e });
+        }
+
+        [Fact]
+        public void BdeEscapeInAQuantityBoxUndoesTheTypingAndStaysOnTheScreen()
+        {
+            Import("DEV2", "2", "21");
+            Form frm = ProductsOfFirstDepartment();
+            TextBox txtDelivered = Get<TextBox>(frm, "txtDelivered");
+            Assert.Equal("20", txtDelivered.Text);
+            txtDelivered.Focus();
+            Application.DoEvents();
+            txtDelivered.SelectAll();
+            txtDelivered.Paste("5");
+            Assert.Equal("5", txtDelivered.Text);
+
+            Press(frm, txtDelivered, (char)27);
+
+            Assert.Equal("20", txtDelivered.Text);
+            Assert.False(frm.IsDisposed);
+            Assert.True(frm.Visible);
+        }
+
+        [Fact]
+        public void RecountingALineUpdatesItsTransactionAndAddsOnlyTheDifferenceToTheProvision()
+        {
+            Import("DEV2", "2", "21");
+            Form frm = ProductsOfFirstDepartment();
+            Count(frm, "19", "18");
+            Get<ListView>(frm, "lvwProducts").SelectedItems.Clear();
+            Get<ListView>(frm, "lvwProducts").Items[0].Selected = true;
+            Count(frm, "21", "18");
+
+            Assert.Equal("7/1/21/18;", Rows(@"Work\DeliveryTransactions_21.xml", "Transaction", "ID", "Freq", "Del", "Pick"));
+            Assert.Equal("1/21;", Rows("Provision_2.xml", "PGGrp", "pgID", "QTY"));
+        }
+
+        [Fact]
+        public void WithoutDeliveryEditingOnlyThePickUpIsTypedAndThePlannedDeliveryIsSaved()
+        {
+            Import("DEV1", "1", "12");
+            Config.gvarEditDeliveryQty = "N";
+            Form frm = ProductsOfFirstDepartment();
+            Assert.False(Get<TextBox>(frm, "txtDelivered").Visible);
+            Assert.True(Get<TextBox>(frm, "txtPickedUp").Visible);
+
+            Get<TextBox>(frm, "txtPickedUp").Text = "5";
+            Call(frm, "imgOK_Click");
+
+            Assert.Equal("5/1/6/5;", Rows(@"Work\DeliveryTransactions_12.xml", "Transaction", "ID", "Freq", "Del", "Pick"));
+            // The only line of a standard laundry's department: counted, the screen closes.
+            Assert.True(frm.IsDisposed || !frm.Visible);
         }
     }
 }
