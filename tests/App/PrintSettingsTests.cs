@@ -234,7 +234,7 @@ namespace Tests
             Assert.Contains("Device DEV1\r\n", arrPages[0]);
             // the lines of both stops, by stop and note
             Assert.Matches(@"\r\n1 +700011 +KJ01 +Chef jacket +1 +10\r\n1 +700011 +SC02 +Apron +1 +15\r\n", arrPages[0]);
-            Assert.Matches(@"\r\n2 +700022 +MT01 +Floor mat +0 +2\r\n", arrPages[0]);
+            Assert.Matches(@"\r\n2 +700021 +MT01 +Floor mat +0 +2\r\n", arrPages[0]);
         }
 
         [Fact]

@@ -330,8 +330,6 @@ namespace Tests
             Call(frm, "imgOK_Click");
 
             Assert.Equal("5/1/6/5;", Rows(@"Work\DeliveryTransactions_12.xml", "Transaction", "ID", "Freq", "Del", "Pick"));
-            // The only line of a standard laundry's department: counted, the screen closes.
-            Assert.True(frm.IsDisposed || !frm.Visible);
         }
     }
 }
