@@ -453,9 +453,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 ListViewItem lvwItemRoute = lvwRoutes.Items[lvwRoutes.SelectedIndices[0]];
                 Config.gvarROUTE_ID = lvwItemRoute.Text;
                 Config.gvarSortStop = lvwItemRoute.SubItems[1].Text + " " + lvwItemRoute.SubItems[2].Text;
-                DataTable dtStops = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
-                // Held as a copy outside its DataSet, as Sort Stops reloads it, so that its Clear() is allowed.
-                Config.gvardtStop = dtStops == null ? null : dtStops.Copy();
+                frmStopListing.LoadStopTable();
                 Config.gvarROUTE_DATE = Convert.ToDateTime(lvwItemRoute.SubItems[3].Text, Config.commCulture);
                 return true;
             }

@@ -348,9 +348,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 if (Config.gvardtStop == null)
                 {
-                    DataTable dtStops = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
-                    // Held as a copy outside its DataSet, as Sort Stops reloads it, so that its Clear() is allowed.
-                    Config.gvardtStop = dtStops == null ? null : dtStops.Copy();
+                    LoadStopTable();
                 }
                 if (Config.gvardtStop == null)
                 {
@@ -392,7 +390,18 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }
         }
 
-        private static string GetStatusText(string strStatus)
+        /// <summary>
+        /// Loads the route's stop table from Stops_&lt;route&gt;.xml into Config.gvardtStop (null
+        /// when the file is missing).
+        /// </summary>
+        internal static void LoadStopTable()
+        {
+            DataTable dtStops = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
+            // Held as a copy outside its DataSet, as Sort Stops reloads it, so that its Clear() is allowed.
+            Config.gvardtStop = dtStops == null ? null : dtStops.Copy();
+        }
+
+        internal static string GetStatusText(string strStatus)
         {
             if (strStatus.Equals(Constants.VAR_STOP_COMPLETE))
                 return Config.gvardrResource["StatusDone"].ToString();

@@ -508,7 +508,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 if (Config.gvardtStop == null)
                 {
-                    Config.gvardtStop = new XMLParser().LoadXML(UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml", "Stop");
+                    frmStopListing.LoadStopTable();
                 }
                 DataRow drStop = Config.gvardtStop.Select("ID=" + Config.gvarCustID)[0];
                 string strStatus = drStop[Constants.STOP_STATUS].ToString();
@@ -517,12 +517,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 lblAddress2.Text = drStop["Addr2"].ToString().Replace("&", "&&");
                 lblZipCity.Text = (drStop[Constants.STOP_ZIP].ToString() + " " + drStop[Constants.STOP_CITY].ToString()).Replace("&", "&&");
                 lblStopType.Text = UIUtil.GetStopType(drStop[Constants.STOP_STOPTYPE].ToString());
-                if (strStatus.Equals(Constants.VAR_STOP_COMPLETE))
-                    lblStatus.Text = Config.gvardrResource["StatusDone"].ToString();
-                else if (strStatus.Equals(Constants.VAR_STOP_UNDELIVERED))
-                    lblStatus.Text = Config.gvardrResource["StatusUndeliverable"].ToString();
-                else
-                    lblStatus.Text = Config.gvardrResource["StatusToDo"].ToString();
+                lblStatus.Text = frmStopListing.GetStatusText(strStatus);
 
                 DataRow drArrival = GetStopTransaction("3");
                 lblArrival.Text = drArrival == null ? string.Empty : Convert.ToDateTime(drArrival["ArrivalTime"].ToString(), Config.commCulture).ToString("HH:mm");
