@@ -596,7 +596,8 @@ namespace PELSANIA.TorreVan.PPC.Components
 						// carries it.
 						strFileVal = PartFileName(strElementName, ((XmlElement)oXmlNode).GetAttribute(strFindName).ToString());
 						((XmlElement)oXmlNode).RemoveAttribute(strFindName);
-						WriteDifferentialData(strFileVal,oXmlNode,oXmlNode.OuterXml,string.Empty);
+						if (!WriteDifferentialData(strFileVal,oXmlNode,oXmlNode.OuterXml,string.Empty))
+							return false;
 					}
 					catch
 					{
@@ -657,7 +658,8 @@ namespace PELSANIA.TorreVan.PPC.Components
 						strFileVal = PartFileName(FileStart, ((XmlElement)oXmlNode).GetAttribute(strFindName).ToString());
 						// RootNode wraps the inner XML in a new element; StopData passes "Stops",
 						// the other callers pass an empty string and get no wrapper.
-						WriteDifferentialData(strFileVal,oXmlNode,oXmlNode.InnerXml,RootNode);
+						if (!WriteDifferentialData(strFileVal,oXmlNode,oXmlNode.InnerXml,RootNode))
+							return false;
 					}
 					catch
 					{
