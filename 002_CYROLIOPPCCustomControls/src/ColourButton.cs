@@ -268,6 +268,10 @@ namespace CYROLIO.PPCCustomControls
             }
 
             g.DrawString(Text, Font, TxtBrush, TxtX, TxtY);
+
+            brush.Dispose();
+            pen.Dispose();
+            TxtBrush.Dispose();
         }
 
 
