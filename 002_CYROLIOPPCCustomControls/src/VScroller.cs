@@ -27,7 +27,7 @@ namespace CYROLIO.PPCCustomControls
             }
         }
 
-        private int _currentValue = 1;
+        private int _currentValue = 0;
         private int _increment = 1;
 
         private int _rowHeight = 1;
@@ -89,11 +89,11 @@ namespace CYROLIO.PPCCustomControls
             }
             else if (_currentValue > this.Value)
             {
-                _scrollingPanel.Top += tmpIncrement;
+                _scrollingPanel.Top += tmpIncrement * (_currentValue - this.Value);
             }
             else
             {
-                _scrollingPanel.Top -= tmpIncrement;
+                _scrollingPanel.Top -= tmpIncrement * (this.Value - _currentValue);
             }
 
             // Recorded so the next change can tell its direction.
