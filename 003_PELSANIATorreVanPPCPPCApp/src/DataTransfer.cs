@@ -173,7 +173,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 							//Write data to different file
 							try
 							{
-								WriteDifferentialData(strDestFileName,ndeTemp);
+								if(!WriteDifferentialData(strDestFileName,ndeTemp))
+									return false;
 							}
 							catch
 							{
@@ -355,7 +356,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
 		/// <summary>
 		/// Moves the whole delivery file for one stop into Export under the stop ID plus the stamp.
-		/// File.Move throws if that target already exists, which yields false.
+		/// If that target already exists, the records are appended to it instead.
 		/// </summary>
 		private bool TransferDiffData_DP_Stop(string strStopID,string strDTStamp)
 		{
@@ -366,7 +367,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				string strDeliveryTransactions_DestFile=UIUtil.FileName("ABSXML_EU\\Export\\DeliveryTransactions_") + strStopID + strDTStamp + ".xml";
 				if(File.Exists(strDeliveryTransactions_SourceFile))
 				{
-					File.Move(strDeliveryTransactions_SourceFile,strDeliveryTransactions_DestFile);
+					return MoveOrAppendFile(strDeliveryTransactions_SourceFile,strDeliveryTransactions_DestFile);
 				}
 				return true;
 
@@ -377,6 +378,27 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				CustomException ce = new CustomException("PPCApp.DataTransfer.TransferDiffData_DP_Stop",ex.Message,ex.StackTrace,strErrMsg);
 				return false;
 			}
+		}
+
+		private bool MoveOrAppendFile(string strSourceFile,string strDestFile)
+		{
+			if(!File.Exists(strDestFile))
+			{
+				File.Move(strSourceFile,strDestFile);
+				return true;
+			}
+			XmlDocument objDoc = new XmlDocument();
+			using(StreamReader objXmlReader = new StreamReader(strSourceFile,System.Text.Encoding.Default))
+			{
+				objDoc.Load(new XmlTextReader(objXmlReader));
+			}
+			foreach(XmlNode ndeChild in objDoc.DocumentElement.ChildNodes)
+			{
+				if(!WriteDifferentialData(strDestFile,ndeChild))
+					return false;
+			}
+			File.Delete(strSourceFile);
+			return true;
 		}
 
 
@@ -624,7 +646,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 					strDeliveryTransactions_DestFile=UIUtil.FileName("ABSXML_EU\\Export\\DeliveryTransactions_") + strStopID + strDTStamp + ".xml";
 					if(File.Exists(strDeliveryTransactions_SourceFile))
 					{
-						File.Move(strDeliveryTransactions_SourceFile,strDeliveryTransactions_DestFile);
+						if(!MoveOrAppendFile(strDeliveryTransactions_SourceFile,strDeliveryTransactions_DestFile))
+							return false;
 					}
 				}
 
