@@ -88,6 +88,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 gBitmap.DrawRectangle(new Pen(Color.Black), rcClient);
             }
 
+            gBitmap.Dispose();
             e.Graphics.DrawImage(this.m_gifOffscreen, 0, 0);
 
             base.OnPaint(e);
@@ -105,18 +106,22 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         {
             this.bPushed = true;
             this.Invalidate();
+            base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             this.bPushed = false;
             this.Invalidate();
+            base.OnMouseUp(e);
         }
 
         private Color BackgroundImageColor(Image image)
         {
-            Bitmap imgBkGround = new Bitmap(image);
-            return imgBkGround.GetPixel(0, 0);
+            using (Bitmap imgBkGround = new Bitmap(image))
+            {
+                return imgBkGround.GetPixel(0, 0);
+            }
         }
     }
 }
