@@ -1992,8 +1992,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				// Text after the last {PAGE_END} is dropped.
 				dPages = Math.Ceiling(Convert.ToDouble(strDeliveryNote.Length - 1));
 				int tPages = (int)dPages ;
-				// This array is filled only for notes that are split, so the TOTAL# of a
-				// single-page note is printed as 0.
+				// This array is never filled, so the TOTAL# of a single-page note is printed as 0. A
+				// split note totals its own pages in intPageQtyArr.
 				intQtyArr = new int[tPages];
 
 				string strBuffer1 = string.Empty;
@@ -2033,9 +2033,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 					{
 						// split the files into multi pages
 					int page = (int)Math.Ceiling(Convert.ToDouble(count)/ DetailLinesPerPage);
+					int[] intPageQtyArr = new int[page];
 					
 
-						strBufferArr = GetDetailsStringArray (strDeliveryNote[i],DetailLinesPerPage,page, ref intQtyArr);
+						strBufferArr = GetDetailsStringArray (strDeliveryNote[i],DetailLinesPerPage,page, ref intPageQtyArr);
 
 					for(int j=0;j<page;j++)
 					{
@@ -2046,11 +2047,11 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						// TOTAL# for the quantity total of the page
 						if(FooterText.IndexOf("\n") > 0)
 						{
-							strBuffer1 = strBuffer1 +  FooterText.Replace("TOTAL#" , StringPad(intQtyArr [j].ToString() , 7 , StringAlign.Right)) + PGTPLinesFF ;
+							strBuffer1 = strBuffer1 +  FooterText.Replace("TOTAL#" , StringPad(intPageQtyArr [j].ToString() , 7 , StringAlign.Right)) + PGTPLinesFF ;
 						}
 						else
 						{
-							strBuffer1 = strBuffer1 +  FooterText.Replace("TOTAL#" , StringPad(intQtyArr [j].ToString() , 7 , StringAlign.Right)) + PGTPLinesFF ;
+							strBuffer1 = strBuffer1 +  FooterText.Replace("TOTAL#" , StringPad(intPageQtyArr [j].ToString() , 7 , StringAlign.Right)) + PGTPLinesFF ;
 						}
 
 						strBuffer1  = strBuffer1.Replace("\r\n" , "\n");
