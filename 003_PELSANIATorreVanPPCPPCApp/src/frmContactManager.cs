@@ -38,6 +38,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private MenuItem mnuVoiceRecording;
 		private MenuItem mnuSpeedWords;
 		private string strRecordFileName = string.Empty;
+		private string strRecordCallName = string.Empty;
 		private string strVoiceEnable = string.Empty;
 		private string strRemarks = "<Enter Text Here>";
 		private bool blnChangeMade;
@@ -173,6 +174,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			{
 				CustomException custException = new CustomException("PPCApp.frmContactManager.frmContactManager()",exp.Message,exp.StackTrace);
 			}
+			if(imgSpeedWords == null)
+				blnSpeedWordFileExists = false;
 			// The form height that CallSIP restores when the input panel closes is taken from the
 			// screen height.
 			this.PanelOriginalHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
@@ -509,10 +512,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				//if voice recording has been assigned and if the value is 'Y'
 				if(!strVoiceEnable.Equals(string.Empty) && strVoiceEnable.Equals("Y"))
 				{
-					// Only the .wav named by a fresh GetCallFileName call is deleted. A recording
-					// made under an earlier timestamp is left on disk.
-					strRecordFileName = this.GetCallFileName();
-					strRecordFileName = UIUtil.FileName("ABSXML_EU\\Work\\Call_" + strRecordFileName +".wav");
+					// The .wav named when the voice recording was started is deleted.
+					strRecordFileName = UIUtil.FileName("ABSXML_EU\\Work\\Call_" + strRecordCallName +".wav");
 					if(File.Exists(strRecordFileName))
 						File.Delete(strRecordFileName);
 				}
@@ -621,8 +622,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		{
 			try
 			{
-				strRecordFileName = GetCallFileName();
-				strRecordFileName = UIUtil.FileName("ABSXML_EU\\Work\\Call_" + strRecordFileName + ".wav");
+				strRecordCallName = GetCallFileName();
+				strRecordFileName = UIUtil.FileName("ABSXML_EU\\Work\\Call_" + strRecordCallName + ".wav");
 				if(!strRecordFileName.Equals(string.Empty))
 				{		
 					VoiceRecorder voiceRecordFrm = new VoiceRecorder(strRecordFileName);
@@ -698,8 +699,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						{
 							if(blnVoiceRecorded)
 							{
-								strRecordFileName = GetCallFileName();
-								strRecordFileName = UIUtil.FileName("ABSXML_EU\\Work\\Call_" + strRecordFileName +".wav");
+								strRecordFileName = UIUtil.FileName("ABSXML_EU\\Work\\Call_" + strRecordCallName +".wav");
 								if(File.Exists(strRecordFileName))
 									File.Delete(strRecordFileName);
 							}
@@ -1445,7 +1445,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			string gvarROUTE_ID_XML = UIUtil.FileName("ABSXML_EU\\Stops_") + Config.gvarROUTE_ID+ ".xml" ;
 			string strSchemaNode = string.Empty;
 			string strSchemaValue = string.Empty;
-			string strCallFileName = GetCallFileName();
+			string strCallFileName = (blnVoiceRecorded && !strRecordCallName.Equals(string.Empty)) ? strRecordCallName : GetCallFileName();
 
 			if(strCallFileName.Equals(string.Empty))
 			{
@@ -1464,7 +1464,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				// field. Status is stored one-based, in the order FillStatus adds the items: 1
 				// New, 2 Needs follow-up, 3 In progress, 4 Closed.
 				strSchemaValue = strCurrDateTimeStamp + "~" 
-							   + cmbPersons.SelectedValue.ToString() + "~" 
+							   + Convert.ToString(cmbPersons.SelectedValue) + "~" 
 							   + this.cmbCategory.SelectedValue  + "~" 
 							   + (cmbStatus.SelectedIndex + 1) + "~"
 							   + this.txtRemarks.Text.Replace(strRemarks,"")  + "~" 
@@ -1500,9 +1500,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		{
 			XMLParser objXMLParser = new XMLParser();
 			string strErrMessage = string.Empty;
-			// The timestamp is read again on every call. Cancel and voice recording build their
-			// .wav name from a fresh call, so that name matches the saved call only if the
-			// timestamp and the free counter are still the same.
+			// The timestamp is read again on every call. Voice recording builds its .wav name
+			// from a fresh call and keeps that name for cancel and save.
 			string strCurrDateTimeStamp = Utilities.DateTimeString(false);
 			string strRouteNr = string.Empty;
 			string strCustNr = string.Empty;
@@ -1592,7 +1591,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			// The leading 7 is the transaction ID written for this kind of call entry. The fields
 			// must stay in step with strSchema.
 			string strValue = "7~" + Config.gvarCustID +"~"+ strCallFileName + "~" 
-							   + this.cmbPersons.SelectedValue.ToString() + "~"
+							   + Convert.ToString(this.cmbPersons.SelectedValue) + "~"
 							   + this.cmbCategory.SelectedValue  + "~" 
 							   + (cmbStatus.SelectedIndex + 1) + "~"
 							   + this.txtRemarks.Text.Replace(strRemarks,"") ;
@@ -1735,17 +1734,15 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			//on the Pocket PC emulator,hence this code will work only on PPC Device
 
 			VisibleRect = pnlInput.VisibleDesktop; 
-			System.Drawing.Rectangle formRect = pnlInput.Bounds; 
 			if (!pnlInput.Enabled)
 			{ 
 				Height = PanelOriginalHeight; 
 			} 
 			else 
 			{ 
-				// With the input panel up, the form shrinks by the panel height plus whatever the
-				// visible desktop already loses against the screen height. Example: screen 320,
-				// desktop 294, panel 80 gives 320 - (80 + 26) = 214.
-				Height = PanelOriginalHeight - (formRect.Height + (PanelOriginalHeight - VisibleRect.Height));
+				// With the input panel up, the form takes the height of the visible desktop, which
+				// already leaves out both the input panel and the taskbar.
+				Height = VisibleRect.Height;
 			}
 		}
 		#endregion
