@@ -176,7 +176,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				// enabled, speed words in the next free slot, Back in the last one. SetTabIndex
 				// must follow the same branches.
 				strVoiceEnable = objXMLParser_Config.ReadXML(strConfigPath, "Config", "VoiceRecord");
-				if (!strVoiceEnable.Equals(string.Empty))
+				if (strVoiceEnable != null)
 				{
 					if (strVoiceEnable.Equals("Y"))
 					{
@@ -614,6 +614,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			{
 				if (Config.blnOpenContactManagerOrNot)
 				{
+					Config.blnOpenContactManagerOrNot = false;
 					if (! PopulateCallList())
 						return;
 
@@ -821,7 +822,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				
 				if (! strRecordFileName.Equals(string.Empty))
 				{
-					if(File.Exists(strRecordFileName))
+					if(File.Exists(strRecordFileName) && !blnVoiceRecorded)
 						File.Copy(strRecordFileName,strRecordFileName.Replace(".wav","_TEMP.wav"),true);
 
 					VoiceRecorder voicerecord = new VoiceRecorder(strRecordFileName);
@@ -865,7 +866,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						else
 						{
 							string strTempFileName = strRecordFileName.Replace(".wav","_TEMP.wav");
-							if(File.Exists(strTempFileName))
+							if(!blnVoiceRecorded && File.Exists(strTempFileName))
 								File.Delete(strTempFileName);
 						}
 					}
@@ -1249,12 +1250,13 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
 		/// <summary>
 		/// Loads the selected call into the editors. Unsaved edits to the previous call are offered
-		/// for saving first. The finally block always refreshes selectedCallID, the recording state
-		/// and the edit mode, even when loading fails.
+		/// for saving first. The finally block refreshes selectedCallID, the recording state and
+		/// the edit mode, even when loading fails, unless saving the previous call failed.
 		/// </summary>
 		private void lvwCalls_SelectedIndexChanged(object sender, EventArgs e)
 		{
       int intSelectedIndex;
+      bool blnSaveFailed = false;
       try
 			{
 				if (lvwCalls.SelectedIndices.Count > 0)
@@ -1271,7 +1273,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 							{
 								// A failed save keeps the old values and stops the switch here.
 								if (! SaveCallData(sender, e))
+								{
+									blnSaveFailed = true;
 									return;
+								}
 
 							}
 							else
@@ -1338,7 +1343,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			}
 			finally
 			{
-				if (lvwCalls.SelectedIndices.Count > 0)
+				if (!blnSaveFailed && lvwCalls.SelectedIndices.Count > 0)
 				{
 					intSelectedIndex = lvwCalls.SelectedIndices[0];
 					selectedCallID = dtCalls.Rows[intSelectedIndex]["ID"].ToString();
@@ -2107,7 +2112,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				return false;
 			}
 
-			objXMLParser.UpdateXML(strFileLoc, "Call", "Person", cmbPersons.SelectedValue.ToString());
+			objXMLParser.UpdateXML(strFileLoc, "Call", "Person", Convert.ToString(cmbPersons.SelectedValue));
 			objXMLParser.UpdateXML(strFileLoc, "Call", "Category", cmbCategory.SelectedValue.ToString());
 			// Stored 1-based, to match the load in lvwCalls_SelectedIndexChanged.
 			objXMLParser.UpdateXML(strFileLoc, "Call", "Status", Convert.ToString(cmbStatus.SelectedIndex + 1));
@@ -2334,7 +2339,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			// Field and value lists are joined with '~' and must stay in the same order. The type
 			// code "8" marks call edits and is also the lookup key below.
 			string strFields = "ID~StopID~CallID~Date~Person~Category~Status~FollowupNotes";
-			string strValues = "8~" + Config.gvarCustID + "~" + strCallFileName + "~" + strDate + "~" + cmbPersons.SelectedValue.ToString() + "~"
+			string strValues = "8~" + Config.gvarCustID + "~" + strCallFileName + "~" + strDate + "~" + Convert.ToString(cmbPersons.SelectedValue) + "~"
 							   + cmbCategory.SelectedValue + "~" + (cmbStatus.SelectedIndex + 1) + "~" + txtFollowUpNotes.Text.Replace(strRemarks, "");
 			DataTable objTransactionTable = xmlParser.LoadXML(strPath, "Transaction");
 			if (objTransactionTable != null && objTransactionTable.Rows.Count > 0)
@@ -2362,7 +2367,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				// Update entry
 				if (! xmlParser.UpdateXML_3Params(strPath, "Transaction", "ID", "8", "StopID", Config.gvarCustID, "CallID", strCallFileName, "Date", strDate))
 					return false;
-				xmlParser.UpdateXML_3Params(strPath, "Transaction", "ID", "8", "StopID", Config.gvarCustID, "CallID", strCallFileName, "Person", cmbPersons.SelectedValue.ToString());
+				xmlParser.UpdateXML_3Params(strPath, "Transaction", "ID", "8", "StopID", Config.gvarCustID, "CallID", strCallFileName, "Person", Convert.ToString(cmbPersons.SelectedValue));
 				xmlParser.UpdateXML_3Params(strPath, "Transaction", "ID", "8", "StopID", Config.gvarCustID, "CallID", strCallFileName, "Category", cmbCategory.SelectedValue.ToString());
 				xmlParser.UpdateXML_3Params(strPath, "Transaction", "ID", "8", "StopID", Config.gvarCustID, "CallID", strCallFileName, "Status", Convert.ToString(cmbStatus.SelectedIndex + 1));
 				xmlParser.UpdateXML_3Params(strPath, "Transaction", "ID", "8", "StopID", Config.gvarCustID, "CallID", strCallFileName, "FollowupNotes", txtFollowUpNotes.Text.Replace(strRemarks, ""));
