@@ -1714,7 +1714,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			// when the panel is being hidden.
 			VisibleRect									= pnlInput.VisibleDesktop;
 
-			Rectangle rIP								= pnlInput.Bounds;
 			if(!this.pnlInput.Enabled)
 			{
                 // Hiding the input panel restores the full screen height that was captured in the
@@ -1723,10 +1722,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				return;
 			}
 
-			// The form is shortened by the input panel's height plus the part of the screen
-			// outside the visible desktop. For example, with a 320 screen, a 260 visible desktop
-			// and an 80 panel, the height is 320 - (80 + 60) = 180.
-			this.Height			=	PanelOriginalHeight - (rIP.Height + (PanelOriginalHeight - VisibleRect.Height));
+			// The form takes the height of the visible desktop, which already leaves out the input
+			// panel.
+			this.Height			=	VisibleRect.Height;
 		}
 		#endregion
 	}
