@@ -753,15 +753,15 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			int i;
 			int SignatureRows=0;
 			int VoiceRows=0;
-			// First pass counts stops and calls that have matching files so the arrays can be
-			// sized. Each stop or call counts once, however many files it has.
+			// First pass counts the signature and voice files of stops and calls so the arrays can be
+			// sized. Each file counts once, so a stop or call with several files gets several slots.
 			foreach(DataRow drStop in dtStop.Rows)
 			{
 				strStopID=drStop["ID"].ToString();
 				FileInfo[] fDelivery=UIUtil.GetRouteSyncFile("Stop_"+ strStopID);
 				if (fDelivery.Length >0)
 				{
-					SignatureRows =SignatureRows + 1;
+					SignatureRows =SignatureRows + fDelivery.Length;
 				}
 				foreach (DataRow drBussHours in drStop.GetChildRows("Stop_Calls"))
 				{
@@ -771,15 +771,14 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 						FileInfo[]	fCall=UIUtil.GetRouteSyncFile("Call_" + strCallID);
 						if (fCall.Length > 0)
 						{
-							VoiceRows = VoiceRows + 1;
+							VoiceRows = VoiceRows + fCall.Length;
 						}
 					}
 				}
 			}
 				
-			// Arrays are sized by the number of stops and calls with files, but the second pass
-			// stores one entry per file. More than one file for the same stop or call would
-			// therefore need more slots than were counted.
+			// Arrays are sized by the number of files, and the second pass stores one entry per
+			// file, so every file has a slot.
 			exp_StopID = new string[SignatureRows];
 			exp_Signature = new byte[SignatureRows][];
 			exp_CallID = new string[VoiceRows];
