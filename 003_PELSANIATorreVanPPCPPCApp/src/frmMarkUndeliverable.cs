@@ -323,10 +323,10 @@ cXml.WriteTransaction(strUndeliverFileFullName, strHeader, strTransaction);
 
 // Write UndeliverStops							
 strROUTEFileFullName = UIUtil.FileName("ABSXML_EU\\Route_"+Config.gvarROUTE_ID+".xml");
-// An empty UndeliverStops value writes 0. Any other value must parse as an integer and is
+// An empty UndeliverStops value writes 1. Any other value must parse as an integer and is
 // incremented, so "3" becomes 4. A non-numeric value throws and ends in the save-error message.
 ROUTEFileElement = cXml.ReadXML(strROUTEFileFullName, "Route", "UndeliverStops");
-intUndeliver = 0;
+intUndeliver = 1;
 if(!ROUTEFileElement.Equals(string.Empty)) {
 intUndeliver = Convert.ToInt32(ROUTEFileElement);
 intUndeliver++;
