@@ -915,11 +915,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                             if (freeSpace < fldrLength)
                             {
                                 MessageBox.Show(Config.gvardrResource["vldCheckSufficientMemory"].ToString(), Config.gvardrResource["messageBoxTitle"].ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                                // Index 0 is always "Main Memory" (see FillStorageCardCombo).
-                                // Writing it back undoes the StorageLocation that SaveData stored
-                                // a moment ago.
-                                cmbStorageLocation.SelectedIndex = 0;
-                                objXMLParser.UpdateXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "MainSetting", "StorageLocation", cmbStorageLocation.SelectedItem.ToString());
+                                // The starting location is selected again. Writing it back undoes
+                                // the StorageLocation that SaveData stored a moment ago.
+                                cmbStorageLocation.SelectedItem = strInitialLocation;
+                                objXMLParser.UpdateXML(UIUtil.ApplicationFileName("Config\\Settings.xml"), "MainSetting", "StorageLocation", strInitialLocation);
                                 return false;
                             }
 
@@ -1016,8 +1015,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 new PELSANIA.TorreVan.PPC.Components.CustomException("PPCApp.frmSettings.btnGeneralOk_Click", ex.Message, ex.StackTrace, String.Empty);
                 // After an IOException, the combo text becomes the starting location even though
-                // the move stopped part way.
+                // the move stopped part way, and the user is told.
                 strInitialLocation = cmbStorageLocation.Text.Trim();
+                MessageBox.Show(Config.gvardrResource["vldSaveErr"].ToString(), Config.gvardrResource["messageBoxTitleError"].ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 return false;
             }
             catch (Exception ex)
