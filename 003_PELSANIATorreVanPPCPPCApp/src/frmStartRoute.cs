@@ -847,7 +847,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             // VisibleDesktop is read on every call because it changes as the input panel shows or
             // hides.
             VisibleRect = pnlInput.VisibleDesktop;
-            System.Drawing.Rectangle Rect1 = (pnlInput).Bounds;
             if(pnlInput.Enabled == false)
             {
                 // When the input panel is off, the form returns to the full screen height saved in
@@ -855,9 +854,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 this.Height = PanelOriginalHeight;
                 return;
             }
-            // This reduces to VisibleDesktop height minus the input panel height. For example, a
-            // visible height of 294 with an 80-pixel panel gives a form height of 214.
-            this.Height = PanelOriginalHeight - (Rect1.Height + (PanelOriginalHeight - VisibleRect.Height));
+            // VisibleDesktop already excludes the input panel, so its height is used directly as
+            // the form height.
+            this.Height = VisibleRect.Height;
         }
     }
 }
