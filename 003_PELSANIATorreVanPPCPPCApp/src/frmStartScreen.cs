@@ -750,10 +750,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			}			
 			catch(Exception exp)
 			{
-				strMessage = Config.gvardrResource["vldErr"].ToString();
+				strMessage = Config.gvardrResource != null ? Config.gvardrResource["vldErr"].ToString() : exp.Message;
 				new CustomException("PPCApp.frmStartScreen.frmStartScreen_Load", exp.Message, exp.StackTrace, strMessage);								
 				this.DisableControls();
-				MessageBox.Show(strMessage, Config.gvardrResource["messageBoxTitleError"].ToString(),MessageBoxButtons.OK,MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+				MessageBox.Show(strMessage, Config.gvardrResource != null ? Config.gvardrResource["messageBoxTitleError"].ToString() : Config.APP_NAME,MessageBoxButtons.OK,MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 			}
 			finally
 			{				
