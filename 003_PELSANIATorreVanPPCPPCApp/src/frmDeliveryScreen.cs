@@ -2096,8 +2096,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 //update visited stops
                 fileName = UIUtil.FileName("ABSXML_EU\\Route_" + Config.gvarROUTE_ID + ".xml");
                 string Value = objParser.ReadXML(fileName, "Route", "VisitedStops");
-                int iValue = 0;
-                // When VisitedStops is blank, 0 is written and not 1.
+                int iValue = 1;
+                // When VisitedStops is blank, 1 is written, as this stop is the first one visited.
                 if (!Value.Equals(string.Empty))
                 {
                     iValue = Convert.ToInt32(Value);

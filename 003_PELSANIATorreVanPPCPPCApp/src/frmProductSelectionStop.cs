@@ -352,10 +352,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
                 strPath = UIUtil.FileName(@"ABSXML_EU\Route_" + Config.gvarROUTE_ID + ".xml");
                 tmpID = objparser.ReadXML(strPath, "Route", "VisitedStops");
-                LastID = 0;
+                LastID = 1;
 
-                // An empty VisitedStops value gives 0. It is not 1, because the increment only
-                // happens when a value exists.
+                // An empty VisitedStops value gives 1, as this stop is the first one visited.
                 if (!tmpID.Equals(string.Empty))
                 {
                     LastID = int.Parse(tmpID);
