@@ -725,7 +725,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         private void CallSIP()
         {
             VisibleRect = this.pnlInput.VisibleDesktop;        
-            Rectangle SIP = pnlInput.Bounds;
 
             if (!pnlInput.Enabled)
             {
@@ -735,10 +734,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }
             else 
             {
-                // Shrinks the form by the keyboard height plus the part of the screen outside the
-                // visible desktop. Example: screen 320, visible desktop 294, keyboard 80 gives 320
-                // - (80 + 26) = 214.
-                this.Height = PanelOriginalHeight - (SIP.Height + (PanelOriginalHeight - VisibleRect.Height)) ;
+                // The visible desktop already leaves out the input panel.
+                this.Height = VisibleRect.Height;
             }
         }
         #endregion SIP

@@ -2546,20 +2546,18 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		}
 
 		/// <summary>
-		/// Windows CE: shrinks the form so the input panel doesn't cover it. With a full height of
-		/// 320, a visible desktop of 294 and an input panel of 80, the height is 320 − (80 + 26) =
-		/// 214. Hiding the panel restores the full height.
+		/// Windows CE: shrinks the form to the visible desktop, which leaves out the input panel, so
+		/// the panel doesn't cover it. Hiding the panel restores the full height.
 		/// </summary>
 		private void CallSIP()
 		{
 			VisibleRect = pnlInput.VisibleDesktop;
-			System.Drawing.Rectangle rcInput = pnlInput.Bounds;
 			if (!pnlInput.Enabled)
 			{
 				Height = PanelOriginalHeight;
 				return;
 			}
-			Height = PanelOriginalHeight - (rcInput.Height + (PanelOriginalHeight - VisibleRect.Height));
+			Height = VisibleRect.Height;
 		}
 		#endregion
 	}

@@ -1156,16 +1156,13 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void CallSIP()
 		{
 			VisibleRect = pnlInput.VisibleDesktop;
-			Rectangle SIPRectngle = pnlInput.Bounds;
 			if (pnlInput.Enabled!=true)
 			{
 				this.Height = PanelOriginalHeight;
 				return;
 			}
-			// The form shrinks by the height of the input panel plus the strip of screen outside
-			// the visible desktop. For example, a 320 high screen with a 294 visible desktop and
-			// an 80 high input panel gives 320 - (80 + 26) = 214.
-			this.Height = PanelOriginalHeight -(SIPRectngle.Height + (PanelOriginalHeight - VisibleRect.Height));
+			// The visible desktop already leaves out the input panel.
+			this.Height = VisibleRect.Height;
 		}
 		#endregion
 	

@@ -2268,13 +2268,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void CallSIP()
 		{
 			VisibleRect = this.pnlInput.VisibleDesktop;
-			System.Drawing.Rectangle r = this.pnlInput.Bounds;
 			if (this.pnlInput.Enabled)
 			{
-				// Shrinks the form by the SIP height plus whatever part of the screen lies outside
-				// the visible desktop. For example, a 320-pixel screen with a 294-pixel visible
-				// desktop and an 80-pixel SIP gives 320 − (80 + 26) = 214.
-				this.Height = PanelOriginalHeight - (r.Height + (PanelOriginalHeight - VisibleRect.Height));
+				// The visible desktop already leaves out the input panel.
+				this.Height = VisibleRect.Height;
 			}
 			else
 			{

@@ -883,17 +883,14 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         private void CallSIP()
         {
             VisibleRect = pnlInput.VisibleDesktop;
-            Rectangle rect = pnlInput.Bounds;
             if (!pnlInput.Enabled)
             {
                 this.Height = PanelOriginalHeight;
             }
             else
             {
-                // The form shrinks by the input panel height plus the part of the screen outside
-                // the visible desktop. For example, a screen height of 320, a visible height of
-                // 268 and an input panel height of 80 give 320 - (80 + 52) = 188.
-                this.Height = PanelOriginalHeight - (rect.Height + (PanelOriginalHeight - VisibleRect.Height));
+                // The visible desktop already leaves out the input panel.
+                this.Height = VisibleRect.Height;
             }
         }
 

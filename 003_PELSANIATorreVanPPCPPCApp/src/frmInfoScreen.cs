@@ -776,18 +776,14 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void CallSIP()
 		{
 			VisibleRect = this.pnlInput.VisibleDesktop;
-			Rectangle SIPBound = pnlInput.Bounds;
 			if (this.pnlInput.Enabled == false)
 			{
 				this.Height = PanelOriginalHeight;
 			}
 			else
 			{
-				// With the keyboard up, the form height shrinks by the keyboard height plus
-				// whatever the visible desktop already excludes. For example, with a screen height
-				// of 320, a visible desktop of 294 and a keyboard of 80, the height becomes 320 -
-				// (80 + 26) = 214.
-				this.Height = PanelOriginalHeight - (SIPBound.Height + (PanelOriginalHeight - VisibleRect.Height));
+				// The visible desktop already leaves out the input panel.
+				this.Height = VisibleRect.Height;
 			}
 		}
 		#endregion CallSIP

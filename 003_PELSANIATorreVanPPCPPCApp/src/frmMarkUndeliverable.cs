@@ -428,14 +428,12 @@ pnlMain.Left =  -1 * hScrollBar.Value  ;
 
 private void CallSIP() {
 VisibleRect = pnlInput.VisibleDesktop;
-Rectangle inputPanelRect = pnlInput.Bounds;
 if (!pnlInput.Enabled) {
 this.Height = PanelOriginalHeight;
 return;
 } 
-// The form shrinks by the input panel height plus the part of the screen outside the visible
-// desktop. For example, 320 - (80 + (320-240)) = 160.
-this.Height = PanelOriginalHeight - (inputPanelRect.Height + (PanelOriginalHeight - VisibleRect.Height));
+// The visible desktop already leaves out the input panel.
+this.Height = VisibleRect.Height;
 }
 #region Windows Form Designer generated code
 private void InitializeComponent() {

@@ -523,7 +523,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void CallSIP()
 		{
 			VisibleRect = pnlInput.VisibleDesktop;
-			Rectangle InputPanelRect = pnlInput.Bounds;
 
 			if( ! pnlInput.Enabled )
 			{
@@ -531,10 +530,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				return;
 			}
 
-			// Shrinks the form so it ends where the keyboard begins. The gap between screen height
-			// and visible desktop (title and menu bars) is subtracted as well. E.g. screen 320,
-			// visible 294, keyboard 80: 320 - (80 + 26) = 214.
-			this.Height = PanelOriginalHeight - (InputPanelRect.Height + (PanelOriginalHeight - VisibleRect.Height));
+			// The visible desktop already leaves out the input panel.
+			this.Height = VisibleRect.Height;
 
 		}
 	}

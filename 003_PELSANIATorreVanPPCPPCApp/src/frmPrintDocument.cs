@@ -453,14 +453,11 @@ namespace PELSANIA.TorreVan.PPC.PPCApp {
 
         private void CallSIP() {
             this.VisibleRect = this.pnlInput.VisibleDesktop;
-            Rectangle bounds = this.pnlInput.Bounds;
             if (!this.pnlInput.Enabled) {
                 base.Height = this.PanelOriginalHeight;
             } else {
-                // Form height shrinks by the part of the keyboard that overlaps the visible
-                // desktop. For example, original 320, keyboard 80 and visible height 214 give 320
-                // - (80 + 320 - 214) = 134.
-                base.Height = this.PanelOriginalHeight - ((bounds.Height + this.PanelOriginalHeight) - this.VisibleRect.Height);
+                // The visible desktop already leaves out the input panel.
+                base.Height = this.VisibleRect.Height;
             }
         }
     }

@@ -2340,17 +2340,14 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void CallSIP()
 		{
 			VisibleRect = pnlInput.VisibleDesktop;
-			System.Drawing.Rectangle rSIP = pnlInput.Bounds;
 			if(pnlInput.Enabled == false)
 			{
 				this.Height = PanelOriginalHeight;	
 			}
 			else
 			{
-				// The form shrinks by the input panel's height plus the part of the screen outside
-				// the visible desktop. For example, a screen height of 320, an input panel of 80
-				// and a visible desktop height of 240 give 320-(80+80) = 160.
-				this.Height = (PanelOriginalHeight) - (rSIP.Height + (PanelOriginalHeight) - VisibleRect.Height);
+				// The visible desktop already leaves out the input panel.
+				this.Height = VisibleRect.Height;
 			}
         }
         #endregion

@@ -2595,14 +2595,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         {
             VisibleRect = pnlInput.VisibleDesktop;
 
-            Rectangle sipRect;
-
-            sipRect = pnlInput.Bounds;
             if (pnlInput.Enabled)
             {
-                // The form height becomes the visible desktop height minus the input panel height.
-                // Example: 320 screen, 296 visible, 80 panel gives 320 - (80 + 24) = 216.
-                this.Height = (PanelOriginalHeight) - ((sipRect.Height) + ((PanelOriginalHeight) - (VisibleRect.Height)));
+                // The visible desktop already leaves out the input panel.
+                this.Height = VisibleRect.Height;
             }
             else
                 this.Height = (PanelOriginalHeight);

@@ -2596,14 +2596,12 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         #endregion
 
         /// <summary>
-        /// Shrinks the form so it ends where the input panel starts. Example: original 320, panel
-        /// 80, visible desktop 294 gives 320 - (80 + 26) = 214. With the panel off, the full screen
-        /// height comes back.
+        /// Shrinks the form so it ends where the input panel starts, at the height of the visible
+        /// desktop. With the panel off, the full screen height comes back.
         /// </summary>
         private void CallSIP()
         {
             VisibleRect = pnlInput.VisibleDesktop;
-            System.Drawing.Rectangle SIPRect = pnlInput.Bounds;
             if (pnlInput.Enabled == false)
             {
                 this.Height = PanelOriginalHeight;
@@ -2612,7 +2610,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             else
             {
                 //Current form's Height
-                this.Height = PanelOriginalHeight - (SIPRect.Height + (PanelOriginalHeight - VisibleRect.Height));
+                this.Height = VisibleRect.Height;
             }
 
         }

@@ -913,7 +913,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             // VisibleDesktop is read on every call because it changes as the on-screen keyboard
             // shows and hides.
             VisibleRect = this.pnlInput.VisibleDesktop;
-            Rectangle r = this.pnlInput.Bounds;
             if (!pnlInput.Enabled)
             {
                 // With the keyboard down, the form goes back to the full screen height recorded in
@@ -922,10 +921,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }
             else
             {
-                // With the keyboard up, the form shrinks by the keyboard height plus whatever the
-                // desktop has already lost. For example, a 320 screen with a 294 visible desktop
-                // and an 80 high panel gives 320 - (80 + 26) = 214.
-                this.Height = PanelOriginalHeight - (r.Height + (PanelOriginalHeight - VisibleRect.Height));
+                // The visible desktop already leaves out the input panel.
+                this.Height = VisibleRect.Height;
             }
         }
         #endregion

@@ -1775,20 +1775,18 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         }
 
         /// <summary>
-        /// Shrinks the form so it ends above the input panel. For example, with a screen height of
-        /// 320, a visible desktop of 294 and a panel 80 high: 320 - (80 + 26) = 214.
+        /// Shrinks the form so it ends above the input panel, at the height of the visible desktop.
         /// </summary>
         private void CallSIP()
         {
             VisibleRect = pnlInput.VisibleDesktop;
-            Rectangle rect = pnlInput.Bounds;
             if (!pnlInput.Enabled)
             {
                 this.Height = PanelOriginalHeight;
             }
             else
             {
-                this.Height = PanelOriginalHeight - (rect.Height + (PanelOriginalHeight - VisibleRect.Height));
+                this.Height = VisibleRect.Height;
             }
         }
 		#endregion

@@ -1174,7 +1174,6 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		{			
 			VisibleRect = pnlInputStartScreen.VisibleDesktop;
 
-			Rectangle inputPanelRect = pnlInputStartScreen.Bounds;
 			// With the keyboard hidden, the form goes back to the full screen height taken in the
 			// constructor.
 			if(!pnlInputStartScreen.Enabled)
@@ -1182,10 +1181,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				this.Height = this.PanelOriginalHeight;
 				return;
 			}
-			// With the keyboard shown, the form shrinks by the keyboard height plus the strip of
-			// screen outside the visible desktop. Example: original 320, visible 294, keyboard 80
-			// gives 320 - (80 + 26) = 214.
-			this.Height = this.PanelOriginalHeight - (inputPanelRect.Height + (PanelOriginalHeight - VisibleRect.Height));
+			// The visible desktop already leaves out the input panel.
+			this.Height = VisibleRect.Height;
 		}
 		#endregion 
 	}
