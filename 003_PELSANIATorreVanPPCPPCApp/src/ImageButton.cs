@@ -46,6 +46,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 Brush brush = new SolidBrush(Color.Black);
                 gBitmap.FillRectangle(brush, this.ClientRectangle);
+                brush.Dispose();
             }
             else
             {
@@ -85,7 +86,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 // bitmap.
                 rcClient.Width -= 1;
                 rcClient.Height -= 1;
-                gBitmap.DrawRectangle(new Pen(Color.Black), rcClient);
+                Pen pen = new Pen(Color.Black);
+                gBitmap.DrawRectangle(pen, rcClient);
+                pen.Dispose();
             }
 
             gBitmap.Dispose();
