@@ -153,6 +153,30 @@ namespace Tests
         }
 
         [Fact]
+        public void StopDepartedTwiceBeforeASyncSendsBothVisits()
+        {
+            VisitTheStops();
+            Config.gvarCustID = "11";
+            Assert.True(new DataTransfer().DepartStop_Transfer(false));
+            // back at the stop a second later: another delivery and another signature
+            string strStamp = Utilities.DateTimeString(true);
+            while (Utilities.DateTimeString(true) == strStamp)
+                System.Threading.Thread.Sleep(50);
+            Work("DeliveryTransactions_11.xml", "ID~Freq~Del~Pick", "7111~2~5~0");
+            File.WriteAllBytes(Path.Combine(strData, "Work", "Stop_11.png"), new byte[] { 137, 80, 78, 71, 4 });
+            Assert.True(new DataTransfer().DepartStop_Transfer(false));
+            Assert.Empty(Directory.GetFiles(Path.Combine(strData, "Work"), "DeliveryTransactions_11*"));
+
+            Config.blnSyncAllData = true;
+            Assert.Contains(Config.gvardrResource["ImportExportStatusSucessLaundryReturns"].ToString(), Export());
+
+            XmlNodeList xnlDeliveries = Transactions(Path.Combine(Upload(), "Delivery.xml"));
+            Assert.Equal(new[] { "7011", "7111" }, new[] { ((XmlElement)xnlDeliveries[0]).GetAttribute("ID"), ((XmlElement)xnlDeliveries[1]).GetAttribute("ID") });
+            Assert.Empty(Names("Export"));
+            Assert.Equal(2, Array.FindAll(Names("Done"), s => s.StartsWith("Stop_11_")).Length);
+        }
+
+        [Fact]
         public void EndedRouteIsSentAndItsFilesAreDeleted()
         {
             VisitTheStops();

@@ -265,6 +265,26 @@ namespace Tests
         }
 
         [Fact]
+        public void DeliveryNoteLongerThanAPageIsPrintedOverSeveralPages()
+        {
+            Data("CardA", "DEV1");
+            File.WriteAllText(strSettings, File.ReadAllText(strSettings).Replace("PageLength=\"72\"", "PageLength=\"7\""));
+            Stop("1", "11", "Hotel De Linde");
+            Form frm = UIUtil.LoadDialogForm(UIUtil.PELSANIAFormType.StopScreen);
+            frm.Show();
+
+            using (Modals objBoxes = new Modals())
+            {
+                Click(frm, "mnuDeliveryNote_Click");
+                Assert.Empty(objBoxes.Texts);
+            }
+            string[] arrPages = Pages("COM1");
+            Assert.True(arrPages.Length > 2);
+            Assert.StartsWith("DELIVERY NOTE 700011\r\n", arrPages[0]);
+            Assert.Matches(@"BS01 +Bed sheet +200x260 +40 +36\r\n", string.Join("", arrPages));
+        }
+
+        [Fact]
         public void EndingABdeRouteOffersTheProvisionListAndPrintsItsGroups()
         {
             string strData = Data("CardA", "DEV2");

@@ -232,6 +232,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ContactManagerAndCallsOpenWhenThePlantSetsNoVoiceRecording()
+        {
+            string strConfig = Path.Combine(strData, "Config.xml");
+            File.WriteAllText(strConfig, File.ReadAllText(strConfig).Replace(" VoiceRecord=\"Y\"", ""));
+            Assert.True(Open(UIUtil.PELSANIAFormType.ContactInformation).Visible);
+            Form frmCalls = Open(UIUtil.PELSANIAFormType.ContactInformationEdit);
+            Assert.Equal(1, FormsTests.Get<ListView>(frmCalls, "lvwCalls").TabIndex);
+            Assert.NotNull(FormsTests.Get<Control>(frmCalls, "imgBack"));
+        }
+
+        [Fact]
         public void VoiceNoteIsRecordedOnlyWhenTheDeviceHasTheRecorder()
         {
             Constants.VoiceRecording_DLLFILE = Path.Combine(strCard, "voicectl.dll");
