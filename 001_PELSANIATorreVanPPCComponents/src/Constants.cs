@@ -312,8 +312,8 @@ namespace PELSANIA.TorreVan.PPC.Components
         /// <summary>
         /// Device screen width and height in pixels (frmSignInvoices scroll bars).
         /// </summary>
-        public const int DeviceWidtH = 240;
-        public const int DevicehighT = 272;
+        public const int DeviceWidth = 240;
+        public const int DeviceHeight = 272;
         #endregion
 
         #region LANGUAGE CONSTANTS

@@ -636,9 +636,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
             if (pnlInput.Enabled)
             {
-                vScrollBar.Height = Constants.DeviceWidtH - 52;
+                vScrollBar.Height = Constants.DeviceWidth - 52;
                 hScrollBar.Width = 240 - 17;
-                vScrollBar.Maximum = pnlMain.Height - (Constants.DeviceWidtH - 52) + 17;
+                vScrollBar.Maximum = pnlMain.Height - (Constants.DeviceWidth - 52) + 17;
                 vScrollBar.Visible = true;
                 hScrollBar.Visible = true;
                 vScrollBar.BringToFront();
@@ -650,8 +650,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             {
                 vScrollBar.Visible = false;
                 hScrollBar.Visible = false;
-                vScrollBar.Height = Constants.DevicehighT - 4;
-                vScrollBar.Maximum = pnlMain.Height - (Constants.DevicehighT - 4);
+                vScrollBar.Height = Constants.DeviceHeight - 4;
+                vScrollBar.Maximum = pnlMain.Height - (Constants.DeviceHeight - 4);
                 vScrollBar.SendToBack();
                 hScrollBar.SendToBack();
 
@@ -665,7 +665,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             this.vScrollBar.LargeChange = this.vScrollBar.Maximum / 1 + 1;
             this.vScrollBar.Maximum = this.vScrollBar.LargeChange * 2 - 2;
             this.hScrollBar.Maximum = 65;
-            this.hScrollBar.LargeChange = pnlMain.Width - (Constants.DeviceWidtH - 49);
+            this.hScrollBar.LargeChange = pnlMain.Width - (Constants.DeviceWidth - 49);
             this.hScrollBar.Left = 0;
             this.hScrollBar.Top = 171;
             // The panel is moved to match the current scroll values so it lines up after the bars
