@@ -1051,7 +1051,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				this.lblResPerson.Text = Config.gvardrResource["lblResPerson"].ToString ();
 				this.lblResStatus.Text= Config.gvardrResource["lblResStatus"].ToString ();
 				this.lblresCategory.Text= Config.gvardrResource["lblresCategory"].ToString ();
-				this.Text = ("Route Assistant Europe").ToString();
+				this.Text = "Route Assistant Europe";
 				//Help
 				mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString ();
 				//Back
@@ -1063,7 +1063,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				//Apps
 				mnuApp.Text = Config.gvardrResource["Appmnu"].ToString ();
 				//About
-				mnuAbout.Text = ("About Route Assistant").ToString();
+				mnuAbout.Text = "About Route Assistant";
 				//Save
 				mnuOK.Text = Config.gvardrResource["Savemnu"].ToString ();
 				//Cancel

@@ -1592,13 +1592,13 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 				colCallNo.Text = Config.gvardrResource["colCallNo"].ToString();
 				colDate.Text = Config.gvardrResource["colDate"].ToString();
 				colPerson.Text = Config.gvardrResource["colContactPerson"].ToString();
-				this.Text = "Route Assistant Europe".ToString();
+				this.Text = "Route Assistant Europe";
 				mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();
 				mnuBack.Text = Config.gvardrResource["Backmnu"].ToString();
 				mnuActions.Text = Config.gvardrResource["Actionsmnu"].ToString();
 				mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
 				mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();
-				mnuAbout.Text = "About Route Assistant".ToString();
+				mnuAbout.Text = "About Route Assistant";
 				mnuOK.Text = Config.gvardrResource["Savemnu"].ToString();
 				mnuAdd.Text = Config.gvardrResource["Addmnu"].ToString();
 				mnuCancel.Text = Config.gvardrResource["Cancelmnu"].ToString();

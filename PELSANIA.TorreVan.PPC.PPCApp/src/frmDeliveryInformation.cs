@@ -775,8 +775,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			colDeliv.Text = Config.gvardrResource["colDeliv"].ToString();
 			colPickUp.Text = Config.gvardrResource["colPickUp"].ToString();
 
-			this.Text = "Route Assistant Europe".ToString();
-			mnuAbout.Text =  "About Route Assistant".ToString();
+			this.Text = "Route Assistant Europe";
+			mnuAbout.Text =  "About Route Assistant";
 			mnuBack.Text = Config.gvardrResource["Backmnu"].ToString();
 			mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
 			mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();

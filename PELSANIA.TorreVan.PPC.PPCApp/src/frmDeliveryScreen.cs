@@ -2063,8 +2063,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 try
                 {
 					string strLongRun =string.Empty;
-					strLongRun = "Stop" + "ID".ToString() + ":: " + Config.gvarCustID + ". " + "ArrivalTime".ToString() + ":: " + strTestArrTime + ". "
-										+ "DepartTime".ToString() + ":: " + System.DateTime.Now.ToString() + ". "+"VisitMinutes".ToString() + ":: " + diffDepartMinutes.ToString()+ ". ";
+					strLongRun = "Stop" + "ID" + ":: " + Config.gvarCustID + ". " + "ArrivalTime" + ":: " + strTestArrTime + ". "
+										+ "DepartTime" + ":: " + System.DateTime.Now.ToString() + ". "+"VisitMinutes" + ":: " + diffDepartMinutes.ToString()+ ". ";
 					
 					new CustomException("Logging At Stop Departed", strLongRun);
 				}

@@ -1583,8 +1583,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 		private void SetLabelValues()
 		{
             
-            this.Text = "Route Assistant Europe".ToString();
-			this.mnuAbout.Text			= "About Route Assistant".ToString();
+            this.Text = "Route Assistant Europe";
+			this.mnuAbout.Text			= "About Route Assistant";
 			this.mnuHelp.Text			= Config.gvardrResource["Helpmnu"].ToString();
 			this.mnuExit.Text			= Config.gvardrResource["exitmnu"].ToString();
 			this.mnuback.Text			= Config.gvardrResource["Backmnu"].ToString();

@@ -142,7 +142,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			Config.blnIsSuccess = false;
 			Config.blnIsExportSuccess = false;
 				
-			this.Text = "Route Assistant Europe".ToString()+" ";			
+			this.Text = "Route Assistant Europe"+" ";			
 
 			tmrImportExportStatus.Enabled = true;
 		}

@@ -662,13 +662,13 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			this.lblResCustomerSatSutvey.Text = Config.gvardrResource["lblResCustomerSatSutvey"].ToString();
 			this.lblResinstruction.Text = Config.gvardrResource["lblResinstruction"].ToString() + " : ";
 			this.lblresSignatureRequired.Text = Config.gvardrResource["lblresSignatureRequired"].ToString();
-			this.Text = "Route Assistant Europe".ToString() ;
+			this.Text = "Route Assistant Europe" ;
 			this.mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();
 			this.mnuActions.Text = Config.gvardrResource["Actionsmnu"].ToString();
 			this.mnuback.Text = Config.gvardrResource["Backmnu"].ToString();
 			this.mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();
 			this.mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
-			this.mnuAbout.Text = "About Route Assistant".ToString();
+			this.mnuAbout.Text = "About Route Assistant";
 			this.mnuBusinessHours.Text = Config.gvardrResource["BusinessHoursmnu"].ToString();
 			lblCustomerName.Text = Config.gvarCustName;
 		}

@@ -407,7 +407,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			lblStopAccount.Text = Config.gvarCustName.ToString();
 			mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();
 			mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();
-			mnuAbout.Text = "About Route Assistant".ToString();
+			mnuAbout.Text = "About Route Assistant";
 			mnuBack.Text = Config.gvardrResource["Backmnu"].ToString();
 			mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
 			colContactPerson.Text = Config.gvardrResource["colContactPerson"].ToString();

@@ -421,10 +421,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp {
         }
 
         private void SetLabelValues() {
-            base.Text = "Route Assistant Europe".ToString();
+            base.Text = "Route Assistant Europe";
             this.mnuActions.Text = Config.gvardrResource["Actionsmnu"].ToString();
             this.mnuPrint.Text = Config.gvardrResource["Printmnu"].ToString();
-            this.mnuAbout.Text = "About Route Assistant".ToString();
+            this.mnuAbout.Text = "About Route Assistant";
             this.mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();
             this.mnuback.Text = Config.gvardrResource["Backmnu"].ToString();
             this.mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();

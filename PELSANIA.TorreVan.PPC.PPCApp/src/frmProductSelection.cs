@@ -1552,9 +1552,9 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			colPickUp.Text = Config.gvardrResource["colPickUp"].ToString();
 			
 			//Title of dialog box
-			this.Text = "Route Assistant Europe".ToString();
+			this.Text = "Route Assistant Europe";
 			//About
-            mnuAbout.Text = "About Route Assistant".ToString();
+            mnuAbout.Text = "About Route Assistant";
 			//Back
 			mnuBack.Text = Config.gvardrResource["Backmnu"].ToString();
 			//Exit

@@ -325,7 +325,7 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                 {
 
                     string strLoggingMesg = string.Empty;
-                    strLoggingMesg = "Stop" + "ID".ToString() + ":: " + Config.gvarCustID + ". " + "ArrivalTime".ToString() + ":: " + arrivalTime + ". " + "DepartTime".ToString() + ":: " + DateTime.Now.ToString() + ". " + "VisitMinutes".ToString() + ":: " + diffDepartMinutes + ". ";
+                    strLoggingMesg = "Stop" + "ID" + ":: " + Config.gvarCustID + ". " + "ArrivalTime" + ":: " + arrivalTime + ". " + "DepartTime" + ":: " + DateTime.Now.ToString() + ". " + "VisitMinutes" + ":: " + diffDepartMinutes + ". ";
                     CustomException objLog = new CustomException("Logging At Stop Departed", strLoggingMesg);
                 }
                 catch { }
@@ -1569,8 +1569,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             colProduct.Text = Config.gvardrResource["colProduct"].ToString();
             colDeliv.Text = Config.gvardrResource["colDeliv"].ToString();
             colPickUp.Text = Config.gvardrResource["colPickUp"].ToString();
-            this.Text = "Route Assistant Europe".ToString();
-            mnuAbout.Text = "About Route Assistant".ToString();
+            this.Text = "Route Assistant Europe";
+            mnuAbout.Text = "About Route Assistant";
             mnuBack.Text = Config.gvardrResource["Backmnu"].ToString();
             mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
             mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();

@@ -1264,12 +1264,12 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }
             this.tabSetting.Text = Config.gvardrResource["tabSetting"].ToString();
             this.tabWebService.Text = Config.gvardrResource["tabWebService"].ToString();
-            this.Text = "Route Assistant Europe".ToString();
+            this.Text = "Route Assistant Europe";
             this.mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();
             this.mnuActions.Text = Config.gvardrResource["Actionsmnu"].ToString();
             this.mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
             this.mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();
-            this.mnuAbout.Text = "About Route Assistant".ToString();
+            this.mnuAbout.Text = "About Route Assistant";
             this.mnuOK.Text = Config.gvardrResource["Okmnu"].ToString();
             this.mnuCancel.Text = Config.gvardrResource["Cancelmnu"].ToString();
 

@@ -799,8 +799,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
         private void SetLabelValues()
         {
-            this.Text = "Route Assistant Europe".ToString(); 
-            mnuAbout.Text= "About Route Assistant".ToString();
+            this.Text = "Route Assistant Europe"; 
+            mnuAbout.Text= "About Route Assistant";
         mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();;
         mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();;
         mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();;

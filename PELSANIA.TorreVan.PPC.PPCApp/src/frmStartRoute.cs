@@ -627,12 +627,12 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             lblResMileage.Text = Config.gvardrResource["lblResMileage"].ToString();
             mnuCancel.Text = Config.gvardrResource["Cancelmnu"].ToString();
             mnuOK.Text = Config.gvardrResource["Okmnu"].ToString();
-            this.Text = "Route Assistant Europe".ToString();
+            this.Text = "Route Assistant Europe";
             mnuHelp.Text = Config.gvardrResource["Helpmnu"].ToString();
             mnuActions.Text = Config.gvardrResource["Actionsmnu"].ToString();
             mnuExit.Text = Config.gvardrResource["exitmnu"].ToString();
             mnuApp.Text = Config.gvardrResource["Appmnu"].ToString();
-            mnuAbout.Text = "About Route Assistant".ToString();
+            mnuAbout.Text = "About Route Assistant";
             #region Start Route Time
             string sTime = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator;
             string sDate = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator;

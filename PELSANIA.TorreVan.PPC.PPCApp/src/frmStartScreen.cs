@@ -790,14 +790,14 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			lblResVersion.Text		 = Config.gvardrResource["lblResVersion"].ToString();
 			lblResLicensedTo.Text	 = Config.gvardrResource["lblResLicensedTo"].ToString();			
 			lblResLicensedBy.Text	 = Config.gvardrResource["lblResLicensedBy"].ToString();
-			this.Text				 = "Route Assistant Europe".ToString();
+			this.Text				 = "Route Assistant Europe";
 			mnuHelp.Text			 = Config.gvardrResource["Helpmnu"].ToString();
 			mnuActions.Text			 = Config.gvardrResource["Actionsmnu"].ToString();
 			mnuStart.Text			 = Config.gvardrResource["Startmnu"].ToString();
 			mnuSettings.Text		 = Config.gvardrResource["Settingsmnu"].ToString();
 			mnuExit.Text			 = Config.gvardrResource["exitmnu"].ToString();
 			mnuApp.Text				 = Config.gvardrResource["Appmnu"].ToString();
-			mnuAbout.Text			 = "About Route Assistant".ToString();
+			mnuAbout.Text			 = "About Route Assistant";
 		}
 
 		/// <summary>
