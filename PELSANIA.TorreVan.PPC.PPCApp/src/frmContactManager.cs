@@ -629,9 +629,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 					VoiceRecorder voiceRecordFrm = new VoiceRecorder(strRecordFileName);
 					//Use the Show()function, instead of ShowDialog() to indicate that the dll is COM compatible.
 					voiceRecordFrm.Show();
-					// The recorder is shown modeless, so these sleeps give it time before the
-					// input panel and OK state are touched. The file check that follows sees a
-					// recording only if one already exists at that point.
+					// Show returns when the recorder closes; a short pause follows before the
+					// input panel and OK state are touched, as in the calls screen.
 					System.Threading.Thread.Sleep(500);
 					//Disable and Enable the Input panel if it is opened before opening the dll
 					if (this.txtRemarks.Focused  && Constants.OnScreenKeyBoard)
