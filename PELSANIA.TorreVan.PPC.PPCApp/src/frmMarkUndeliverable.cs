@@ -288,7 +288,7 @@ MessageBox.Show(strTMP, Config.gvardrResource["messageBoxTitle"].ToString(), Mes
 cmbUndeliverReason.Focus();
 return false;
 }
-// Remove earlier transactions with ID 9 for this stop
+// Remove earlier undeliverable transactions (ID 5) for this stop
 if(File.Exists(strUndeliverFileFullName)  ) {
 using(StreamReader srXML = new StreamReader(strUndeliverFileFullName,System.Text.Encoding.Default)) {
 System.Xml.XmlTextReader XmlReader = new System.Xml.XmlTextReader(srXML);
@@ -302,7 +302,7 @@ for (int i = 0; i < elemList.Count; i++) {
 System.Xml.XmlNode elem = elemList.Item(i);
 // GetElementsByTagName returns a live list, so removing a node shifts the next one into slot i.
 // Stepping i back rechecks that slot, so two matching entries in a row are both removed.
-if((((System.Xml.XmlElement)elem).GetAttribute("ID").ToString()=="9") && (((System.Xml.XmlElement)elem).GetAttribute("StopID").ToString()==Config.gvarCustID)) {
+if((((System.Xml.XmlElement)elem).GetAttribute("ID").ToString()=="5") && (((System.Xml.XmlElement)elem).GetAttribute("StopID").ToString()==Config.gvarCustID)) {
 XmlDoc.DocumentElement.RemoveChild(elem);
 i--;
 }

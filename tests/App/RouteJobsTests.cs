@@ -210,6 +210,16 @@ namespace Tests
             Assert.Single(arrPages);
             Assert.Contains("UNABLE TO DELIVER", arrPages[0]);
             Assert.Contains("Care Home Rozenhof", arrPages[0]);
+
+            // Marked again twice through the menu, which sends nothing: one undeliverable
+            // transaction waits in Work.
+            for (int i = 0; i < 2; i++)
+            {
+                frm = Next<frmMarkUndeliverable>(frmListing, "imgUndeliverable_Click");
+                PrintSettingsTests.Get<ComboBox>(frm, "cmbUndeliverReason").SelectedIndex = 0;
+                frmListing = Next<frmStopListing>(frm, "mnuOK_Click");
+            }
+            Assert.Equal(2, Transactions(strData, "StopTransactions_2").Count);
         }
 
         [Fact]
