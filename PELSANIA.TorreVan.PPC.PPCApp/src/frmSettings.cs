@@ -1039,8 +1039,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         /// </summary>
         private void btnGeneralCancel_Click(object sender, System.EventArgs e)
         {
-            // Cancel closes the form without saving, but Closing still runs the checks and saves
-            // the tabs.
+            // Cancel disposes the form before Close, so Closing does not run its checks and
+            // nothing is saved.
             this.pnlInput.Dispose();
             this.Dispose();
             this.Close();
@@ -1063,6 +1063,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
         #region "Menu Exit"
         private void mnuExit_Click(object sender, System.EventArgs e)
         {
+            // Disposed first, as by Cancel, so Exit does not raise Closing and save the edits.
+            this.Dispose();
             Application.Exit();
         }
         #endregion
@@ -1131,8 +1133,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             }
 
 
-            // Dispose runs before Close. frmSettings_Closing runs the same checks, and each check
-            // fails by setting e.Cancel.
+            // Dispose runs before Close, so frmSettings_Closing does not run the checks a second
+            // time.
             this.Dispose();
             this.Close();
 

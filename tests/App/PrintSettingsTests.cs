@@ -357,6 +357,15 @@ namespace Tests
                 Get<TextBox>(frm, "txtPageLength").Text, Get<TextBox>(frm, "txtTopLineFeed").Text, Get<TextBox>(frm, "txtBottomMargin").Text,
                 Get<TextBox>(frm, "txtleftMargin").Text });
             Assert.True(Get<CheckBox>(frm, "chkResOnscreenKeyboard").Checked);
+
+            // Exit leaves the edits unsaved.
+            Get<TextBox>(frm, "txtDeviceId").Text = "DEV9";
+            using (new Modals())
+            {
+                Click(frm, "mnuExit_Click");
+                Application.DoEvents();
+            }
+            Assert.Equal("DEV2", new XMLParser().ReadXML(strSettings, "MainSetting", "DeviceId"));
         }
 
         private Form ChooseStorage(string strLocation)
