@@ -1969,8 +1969,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 								intTmpDelivered=Convert.ToInt32(lvwProducts.Items[intSelected].SubItems[1].Text);
 							//Updates the Current Row With the new delivered value,pickedup value,status
 							#region Update the current delivery notes
-							dvDelivery[0]["Delivered"] = txtDelivered.Text;
-							dvDelivery[0]["PickedUp"] = txtPickedUp.Text;
+							dvDelivery[0]["Delivered"] = lvwProducts.Items[intSelected].SubItems[1].Text;
+							dvDelivery[0]["PickedUp"] = lvwProducts.Items[intSelected].SubItems[2].Text;
 							dvDelivery[0]["Status"]=Constants.DELIVERYNOTES_STATUS_DONE;
 
 							#endregion

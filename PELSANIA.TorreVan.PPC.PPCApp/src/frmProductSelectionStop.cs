@@ -1938,9 +1938,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
                     blnUpdate = false;
 
                     // Every list row is saved using that row's planned Delqty and Pickqty for new
-                    // transactions. The shared txtDelivered and txtPickedUp values still go into
-                    // the in-memory Delivered and PickedUp columns. All of this runs only when
-                    // some row is selected.
+                    // transactions. The in-memory Delivered and PickedUp columns take the row's
+                    // own listed counts. All of this runs only when some row is selected.
                     for (i = 0; i < lvwProducts.Items.Count; i++)
                     {
                         dataView = Config.dtDelivery.DefaultView;
@@ -1963,8 +1962,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 
 
                             //Update the delivery Data
-                            dataView[0]["Delivered"] = txtDelivered.Text;
-                            dataView[0]["PickedUp"] = txtPickedUp.Text;
+                            dataView[0]["Delivered"] = lvwProducts.Items[i].SubItems[1].Text;
+                            dataView[0]["PickedUp"] = lvwProducts.Items[i].SubItems[2].Text;
                             dataView[0]["Status"] = Constants.DELIVERYNOTES_STATUS_DONE;
 
                             tmpID = dataView[0]["ID"].ToString();

@@ -145,6 +145,15 @@ namespace Tests
             return arrTexts;
         }
 
+        // The delivered and picked-up counts the program holds for each line.
+        private static string Counts()
+        {
+            string strCounts = string.Empty;
+            foreach (DataRow drLine in Config.dtDelivery.Rows)
+                strCounts += drLine["Delivered"] + "/" + drLine["PickedUp"] + ";";
+            return strCounts;
+        }
+
         [Fact]
         public void DeliveryScreenScanOfTheDepartmentAndCountedLinesAreWritten()
         {
@@ -204,6 +213,7 @@ namespace Tests
             Call(frm, "imgOK_Click");
 
             Assert.Equal("7/1/19/18;8/2/50/50;9/1/12/10;", Rows(@"Work\DeliveryTransactions_21.xml", "Transaction", "ID", "Freq", "Del", "Pick"));
+            Assert.Equal("19/18;50/50;12/10;", Counts());
             Assert.Equal("1/Workwear/31;2/Flat linen/50;", Rows("Provision_2.xml", "PGGrp", "pgID", "pGDESC", "QTY"));
             // Every department done: a BDE driver is back on the stop screen.
             Assert.True(frm.IsDisposed);
@@ -257,6 +267,7 @@ namespace Tests
 
             Assert.Equal("7/1/18/18;8/2/50/50;", Rows(@"Export\" + Path.GetFileName(Directory.GetFiles(Data("Export"), "DeliveryTransactions_21_*.xml")[0]), "Transaction", "ID", "Freq", "Del", "Pick"));
             Assert.Equal("1/Workwear/18;2/Flat linen/50;", Rows("Provision_2.xml", "PGGrp", "pgID", "pGDESC", "QTY"));
+            Assert.Equal("18/18;50/50;", Counts());
             Assert.Equal("3;4;", Rows(@"Export\" + Path.GetFileName(Directory.GetFiles(Data("Export"), "StopTransactions_2_*.xml")[0]), "Transaction", "ID"));
             Assert.Equal("1", new XMLParser().ReadXML(Data("Stops_2.xml"), "Stop", "Status", "Stop", "ID", "21"));
             Assert.Equal("1", new XMLParser().ReadXML(Data("Route_2.xml"), "Route", "VisitedStops"));
