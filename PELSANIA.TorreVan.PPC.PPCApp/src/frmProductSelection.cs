@@ -220,7 +220,8 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
 			{
 				Cursor.Current=Cursors.WaitCursor;
 
-				CreateDeliveryTransactionALL();
+				if(CreateDeliveryTransactionALL()==false)
+					return;
 				// The input panel is disposed after the form closes so that no on-screen keyboard
 				// is left open.
 				Close();

@@ -464,7 +464,10 @@ namespace PELSANIA.TorreVan.PPC.PPCApp
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                CreateDeliveryTransactionALL();
+                if (!CreateDeliveryTransactionALL())
+                {
+                    return;
+                }
 
                 XMLParser objParser = new XMLParser();
                 string filename = UIUtil.FileName(@"ABSXML_EU\Stops_") + Config.gvarROUTE_ID + ".xml";
